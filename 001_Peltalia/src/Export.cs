@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DeviceLib;
-using DeviceLib.ResultFileParser;
+using static DeviceLib.ResultFileParser;
 using System.IO;
 using Peltalia;
 using System.Diagnostics;
 using ClosedXML.Excel;
-using DeviceLib.WellPlateLayouts;
 using System.Globalization;
 
 namespace Peltalia
@@ -240,9 +239,9 @@ namespace Peltalia
             values.Add(new KeyValuePair<string, string>("Shaking Pattern", r.UsedProtocol.ShakingPattern.ToString()));
             values.Add(new KeyValuePair<string, string>("Shaking Amplitude", r.UsedProtocol.ShakingAmplitude.ToString()));
             values.Add(new KeyValuePair<string, string>("Shaking Stop Before", r.UsedProtocol.ShakingRecoveryTime.ToString()));
-            // Duration and interval are listed only for timed shaking. The WhenNeeded trigger has
+            // Duration and interval are listed only for timed shaking. The CONTINUOUS trigger has
             // neither.
-            if( r.UsedProtocol.ShakingTrigger != Protocol.ShakeTrigger.WhenNeeded)
+            if( r.UsedProtocol.ShakingTrigger != Protocol.ShakeTrigger.CONTINUOUS)
             {
                 values.Add(new KeyValuePair<string, string>("Shaking Duration", r.UsedProtocol.ShakingDuration.ToString()));
                 values.Add(new KeyValuePair<string, string>("Shaking Interval", r.UsedProtocol.ShakingInterval.ToString()));

@@ -1,4 +1,3 @@
-using Peltalia.DBClasses;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,7 +1,6 @@
 using ControlLibrary1;
 using DeviceLib;
-using DeviceLib.DatabaseManager.Database;
-using DeviceLib.Logger;
+using static DeviceLib.DatabaseManager.Database;
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
@@ -40,7 +39,7 @@ namespace Peltalia
                     FormResultGraphs.RG.fResPlates = null;
                     DeviceTimer.Enabled = cbMonitor.Checked;
                     break;
-                case ApplicationEventArgs.EventType.StatusChanged:
+                case ApplicationEventArgs.EventType.EVENT_DEVICE_STATUS_CHANGED:
                     ShowDeviceStatus();
                     // A non-null newdev is a device waiting to be registered. NewDeviceDlg saves
                     // it and clears it.
@@ -50,7 +49,7 @@ namespace Peltalia
                     }
                     DeviceTimer.Enabled = cbMonitor.Checked;
                     break;
-                case ApplicationEventArgs.EventType.LiveResultChanged:
+                case ApplicationEventArgs.EventType.RESULT_READ_FROM_DEVICE:
                     {
                         Result result = (Result)e.Data;
                         // Only a new result object switches to the results view. A repeat of the
@@ -67,7 +66,7 @@ namespace Peltalia
                     {
                         switch (e.Event)
                         {
-                            case ApplicationEventArgs.EventType.ProtocolShakinIntensityChange:
+                            case ApplicationEventArgs.EventType.SHAKING_DURATION:
                                 CanSaveProtocol(protocolChanged: true);
                                 break;
                             case ApplicationEventArgs.EventType.ProtocolTemperatureChange:
@@ -78,14 +77,14 @@ namespace Peltalia
                                     CanSaveProtocol(protocolChanged: true);
                                 }
                                 break;
-                            case ApplicationEventArgs.EventType.ProtocolMeasuringIntervalChange:
+                            case ApplicationEventArgs.EventType.MEAS_INTERVAL:
                                 CanSaveProtocol(protocolChanged: true);
                                 break;
-                            case ApplicationEventArgs.EventType.ProtocolPauseBeforeMeassurementChange:
+                            case ApplicationEventArgs.EventType.SHAKING_RECOVERY:
                                 CheckIfShakeDurationIsGood();
                                 CanSaveProtocol(protocolChanged: true);
                                 break;
-                            case ApplicationEventArgs.EventType.ProtocolShakingIntervalChange:
+                            case ApplicationEventArgs.EventType.SHAKING_INTERVAL:
                                 CanSaveProtocol(protocolChanged: true);
                                 break;
                             case ApplicationEventArgs.EventType.WellChangedOnEmptyplate:
@@ -149,7 +148,7 @@ namespace Peltalia
             newDeviceName.tbName.Text = newdev.Name;
             if (newdev.Filters != null)
             {
-                FilterInfo[] filters = newdev.Filters;
+                FilterInfo[] filters = newdev.Filters.ToArray();
                 foreach (FilterInfo filterInfo in filters)
                 {
                     newDeviceName.lbFilters.Items.Add(filterInfo.Name);
@@ -173,7 +172,7 @@ namespace Peltalia
             // newdev is cleared before the list refresh, so the next StatusChanged message does
             // not open the dialog again.
             newdev = null;
-            ListAllDevices(iSelectItem: -1);
+            ListAllDevices(selDev: -1);
         }
 
         public void UpdateResultsList()
@@ -360,16 +359,16 @@ namespace Peltalia
             // other trigger at index 4. EnableControls relies on index 3 and index 4.
             switch (CurrentProtocol.ShakingTrigger)
             {
-                case Protocol.ShakeTrigger.ShakeBeforeEvery:
+                case Protocol.ShakeTrigger.TRIGGER_BEFORE_ALL_MEASUREMENTS:
                     cbShakeType.SelectedIndex = 0;
                     break;
-                case Protocol.ShakeTrigger.ShakeBeforeMeasure:
+                case Protocol.ShakeTrigger.TRIGGER_BEFORE_EACH_MEASUREMENT:
                     cbShakeType.SelectedIndex = 1;
                     break;
-                case Protocol.ShakeTrigger.ShakeAfterEvery:
+                case Protocol.ShakeTrigger.TRIGGER_BEFORE_EACH_CYCLE:
                     cbShakeType.SelectedIndex = 2;
                     break;
-                case Protocol.ShakeTrigger.ShakeContinuously:
+                case Protocol.ShakeTrigger.CONTINUOUS:
                     cbShakeType.SelectedIndex = 3;
                     break;
                 default:
@@ -379,10 +378,10 @@ namespace Peltalia
             cbShakeType.Enabled = CurrentProtocol.UseShaking;
             switch (CurrentProtocol.ShakingPattern)
             {
-                case Protocol.ShakePattern.OrbitalShaking:
+                case Protocol.ShakePattern.LINEAR:
                     cbShakePattern.SelectedIndex = 0;
                     break;
-                case Protocol.ShakePattern.LinearShaking:
+                case Protocol.ShakePattern.ORBITAL:
                     cbShakePattern.SelectedIndex = 1;
                     break;
                 default:
@@ -397,8 +396,8 @@ namespace Peltalia
             hms_ShakeStopBefore.nudHours.Value = shakingRecoveryTime.Hours;
             hms_ShakeStopBefore.nudMinute.Value = shakingRecoveryTime.Minutes;
             hms_ShakeStopBefore.nudSeconds.Value = shakingRecoveryTime.Seconds;
-            hms_ShakeStopBefore.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.ProtocolPauseBeforeMeassurementChange);
-            if (CurrentProtocol.ShakingTrigger != Protocol.ShakeTrigger.ShakeContinuously)
+            hms_ShakeStopBefore.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.SHAKING_RECOVERY);
+            if (CurrentProtocol.ShakingTrigger != Protocol.ShakeTrigger.CONTINUOUS)
             {
                 shakingRecoveryTime = CurrentProtocol.ShakingDuration;
                 // A zero shake duration becomes 1 minute, and it is written into the protocol as
@@ -412,12 +411,12 @@ namespace Peltalia
                 hms_ShakeDuration.nudHours.Value = shakingRecoveryTime.Hours;
                 hms_ShakeDuration.nudMinute.Value = shakingRecoveryTime.Minutes;
                 hms_ShakeDuration.nudSeconds.Value = shakingRecoveryTime.Seconds;
-                hms_ShakeDuration.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.ProtocolShakinIntensityChange);
+                hms_ShakeDuration.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.SHAKING_DURATION);
                 shakingRecoveryTime = CurrentProtocol.ShakingInterval;
                 hms_ShakeInterval.nudHours.Value = shakingRecoveryTime.Hours;
                 hms_ShakeInterval.nudMinute.Value = shakingRecoveryTime.Minutes;
                 hms_ShakeInterval.nudSeconds.Value = shakingRecoveryTime.Seconds;
-                hms_ShakeInterval.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.ProtocolShakingIntervalChange);
+                hms_ShakeInterval.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.SHAKING_INTERVAL);
             }
             else
             {
@@ -432,7 +431,7 @@ namespace Peltalia
                 hms_ShakeInterval.nudSeconds.Value = decimal.Zero;
                 hms_ShakeDuration.Enabled = false;
             }
-            hms_ShakeInterval.Enabled = CurrentProtocol.ShakingTrigger == Protocol.ShakeTrigger.ContinuousMode;
+            hms_ShakeInterval.Enabled = CurrentProtocol.ShakingTrigger == Protocol.ShakeTrigger.TRIGGER_RECURRING;
             // The duration control shows days, hours and minutes only. The seconds of Duration are
             // not shown.
             shakingRecoveryTime = CurrentProtocol.Duration;
@@ -444,7 +443,7 @@ namespace Peltalia
             dHMS_MeasInt.nudHours.Value = shakingRecoveryTime.Hours;
             dHMS_MeasInt.nudSeconds.Value = shakingRecoveryTime.Seconds;
             dHMS_MeasInt.nudMinute.Value = shakingRecoveryTime.Minutes;
-            dHMS_MeasInt.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.ProtocolMeasuringIntervalChange);
+            dHMS_MeasInt.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.MEAS_INTERVAL);
             emptyPlate1.UpdateWellData(CurrentProtocol);
             emptyPlate2.UpdateWellData(CurrentProtocol);
             emptyPlate1.UpdateResultsData(CurrentProtocol);
@@ -647,7 +646,7 @@ namespace Peltalia
             // When how is true, mDeviceManager.ActiveDevice must not be null.
             if (how && mDeviceManager.ActiveDevice.Filters != null)
             {
-                FilterInfo[] filters = mDeviceManager.ActiveDevice.Filters;
+                FilterInfo[] filters = mDeviceManager.ActiveDevice.Filters.ToArray();
                 foreach (FilterInfo filterInfo in filters)
                 {
                     if (filterInfo.Name == chkFilter1.Text)
@@ -769,7 +768,7 @@ namespace Peltalia
             btnNewProto.Enabled = true;
             CanSaveProtocol(mProtocolChanged);
             // Sending needs an active device that is not NotReady.
-            btnSendToDevice.Enabled = mDeviceManager.ActiveDevice != null && mDeviceManager.ActiveDevice.DeviceStatus != DeviceStatusEnum.NotReady;
+            btnSendToDevice.Enabled = mDeviceManager.ActiveDevice != null && mDeviceManager.ActiveDevice.DeviceStatus != DeviceStatusEnum.Warning;
             btnSortProts.Enabled = true;
             if (ActivePage == 5)
             {

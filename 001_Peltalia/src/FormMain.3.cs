@@ -7,7 +7,7 @@ using System.Reflection;
 using System.IO;
 using System.Collections.ObjectModel;
 using DeviceLib;
-using DeviceLib.DatabaseManager.Database;
+using static DeviceLib.DatabaseManager.Database;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using ClosedXML.Excel;
@@ -731,12 +731,12 @@ namespace Peltalia
 
         private void ShowActivateStatus(int devnr, int col)
         {
-            // Row 4 carries the active flags in subitems 1..8. Exactly one column ends as "Yes".
+            // Row 3 carries the selected flags in subitems 1..8. Exactly one column ends as "Yes".
             for (int i = 1; i <= 8; i++)
             {
-                listViewDevices.Items[4].SubItems[i].Text = "No";
+                listViewDevices.Items[3].SubItems[i].Text = "No";
             }
-            listViewDevices.Items[4].SubItems[col].Text = "Yes";
+            listViewDevices.Items[3].SubItems[col].Text = "Yes";
 
             // Selected is exclusive: only devnr stays selected.
             mDeviceManager.Devices[devnr].Selected = true;
@@ -1114,7 +1114,7 @@ namespace Peltalia
 
             if (tabMainControl.SelectedTab == tabRESULTS)
             {
-                mResultManager.sortmode = SortingModeManager.SortingMode.NameAscending;
+                mResultManager.sortmode = SortingModeManager.SortingMode.A_Z;
                 mResultManager.RefreshList();
                 UpdateResultsList();
             }
@@ -1124,7 +1124,7 @@ namespace Peltalia
         {
             if (tabMainControl.SelectedTab == tabRESULTS)
             {
-                mResultManager.sortmode = SortingModeManager.SortingMode.NameDescending;
+                mResultManager.sortmode = SortingModeManager.SortingMode.Z_A;
                 mResultManager.RefreshList();
                 UpdateResultsList();
             }
@@ -1134,7 +1134,7 @@ namespace Peltalia
         {
             if (tabMainControl.SelectedTab == tabRESULTS)
             {
-                mResultManager.sortmode = SortingModeManager.SortingMode.CreationDateDescending;
+                mResultManager.sortmode = SortingModeManager.SortingMode.LATEST_FIRST;
                 mResultManager.RefreshList();
                 UpdateResultsList();
             }
@@ -1145,7 +1145,7 @@ namespace Peltalia
         {
             if (tabMainControl.SelectedTab == tabRESULTS)
             {
-                mResultManager.sortmode = SortingModeManager.SortingMode.CreationDateAscending;
+                mResultManager.sortmode = SortingModeManager.SortingMode.OLDEST_FIRST;
                 mResultManager.RefreshList();
                 UpdateResultsList();
             }

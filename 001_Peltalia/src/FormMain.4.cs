@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using DeviceLib;
 using ControlLibrary1;
-using WinSCP;
 using ClosedXML.Utils;
 
 namespace Peltalia
@@ -321,7 +320,7 @@ namespace Peltalia
 			}
 			string str = "N/A";
 			// New results are counted only for active devices, and other devices show N/A.
-			if (dev.DeviceStatus == DeviceStatusEnum.active)
+			if (dev.DeviceStatus == DeviceStatusEnum.Ready)
 			{
 				str = string.Format("{0}", dev.NewResults);
 			}
@@ -522,9 +521,10 @@ namespace Peltalia
 			Protocol proto = res.UsedProtocol;
 
 			Random rnd = new Random();
-			// Devices added from a result file get a random address whose last octet is 0 to 254.
+			// Devices added from a result file get the OldDeviceIpPrefix setting (App.config) and a
+			// random last octet 0 to 254.
 			// The serial number from the file is used as both name and serial.
-			string ipaddr = "192.168.2." + rnd.Next(255).ToString();
+			string ipaddr = System.Configuration.ConfigurationManager.AppSettings["OldDeviceIpPrefix"] + rnd.Next(255).ToString();
 			IHwDevice newDevice = mDeviceManager.AddDevice(ipaddr, newName, newName);
 			// The filter list comes from the protocol stored inside the result.
 			newDevice.UpdateFilterListFromProtocol(proto);

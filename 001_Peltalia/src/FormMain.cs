@@ -38,7 +38,7 @@ namespace Peltalia {
         public int LogInterval = 15;
         public int HasGasCtrl = -1;
         private readonly System.Net.IPAddress Local_ip = MyUtils.GetMyIpAddress();
-        private readonly System.Net.IPAddress ip = MyUtils.GetMyIpAddress();
+        private System.Net.IPAddress ip = MyUtils.GetMyIpAddress();
 
         public FormMain() {
             this.InitializeComponent();
@@ -51,7 +51,7 @@ namespace Peltalia {
                 g.Dispose();
             }
 
-            _ = this.mFileManager.CreateDirectories("demo");
+            this.mFileManager.CreateDirectories("demo");
 
             _ = this.mDeviceManager.AddKnownDevices();
             this.listViewWidth = this.listViewDevices.Width;
@@ -92,7 +92,7 @@ namespace Peltalia {
                 if (par1 > 0) {
                     int par2 = FormMain.ReadSubKeyIntValue(FormMain.subkey, "SHAKE_SPEED_TABLE1_2");
                     if (par2 > 0) {
-                        _ = ShakerParams.SetSHAKE_SPEED_TABLE((uint)par0, (uint)par1, (uint)par2);
+                        ShakerParams.SetSHAKE_SPEED_TABLE((uint)par0, (uint)par1, (uint)par2);
                     }
                 }
             }
@@ -104,7 +104,7 @@ namespace Peltalia {
                     if (par2 > 0) {
                         int par3 = FormMain.ReadSubKeyIntValue(FormMain.subkey, "SHAKE_AMP_TABLE1_3");
                         if (par3 > 0) {
-                            _ = ShakerParams.SetSHAKE_AMP_TABLE((uint)par0, (uint)par1, (uint)par2, (uint)par3);
+                            ShakerParams.SetSHAKE_AMP_TABLE((uint)par0, (uint)par1, (uint)par2, (uint)par3);
                         }
                     }
                 }
@@ -112,7 +112,7 @@ namespace Peltalia {
 
             this.EnableControls(false);
 
-            this.btnSendToDevice.Enabled = this.mDeviceManager.ActiveDevice != null && this.mDeviceManager.ActiveDevice.DeviceStatus != DeviceStatusEnum.DeviceStatusNoConnection;
+            this.btnSendToDevice.Enabled = this.mDeviceManager.ActiveDevice != null && this.mDeviceManager.ActiveDevice.DeviceStatus != DeviceStatusEnum.Warning;
 
             this.mResultManager = Factory.GetInstance().GetResultManager();
 
@@ -381,7 +381,7 @@ namespace Peltalia {
             }
             this.SelDevices[0] = 0;
             foreach (IHwDevice device in this.mDeviceManager.Devices) {
-                _ = this.mFileManager.CreateDirectories(device.SerialNumber);
+                this.mFileManager.CreateDirectories(device.SerialNumber);
                 _ = this.chklbDevices.Items.Add(device.SerialNumber + " Name=" + device.Name + " (" + device.IPAddress + ")");
 
                 for (int j = 0; j < 8; j++) {
@@ -450,7 +450,7 @@ namespace Peltalia {
             this.cbMonitor.Enabled = true;
             this.cbMonitor.Checked = false;
             this.btnGetStatus.Enabled = true;
-            this.btnSendToDevice.Enabled = this.mDeviceManager.ActiveDevice != null && this.mDeviceManager.ActiveDevice.DeviceStatus != DeviceStatusEnum.DeviceStatusNoConnection;
+            this.btnSendToDevice.Enabled = this.mDeviceManager.ActiveDevice != null && this.mDeviceManager.ActiveDevice.DeviceStatus != DeviceStatusEnum.Warning;
         }
 
         private void ShowDeviceStatus() {
@@ -484,10 +484,10 @@ namespace Peltalia {
             }
         }
 
-        private void CanSaveProtocol(bool how) {
-            this.mProtocolChanged = how;
-            this.btnSaveProto.Visible = how;
-            this.btnSaveProtocolAs.Visible = how;
+        private void CanSaveProtocol(bool protocolChanged) {
+            this.mProtocolChanged = protocolChanged;
+            this.btnSaveProto.Visible = protocolChanged;
+            this.btnSaveProtocolAs.Visible = protocolChanged;
         }
 
 
