@@ -1,5 +1,3 @@
-using HavannaRestAPI.Common;
-using HavannaRestAPI.Results;
 using System.Collections.Generic;
 using Utils;
 

@@ -1,5 +1,5 @@
-using DatabaseManager.Database;
-using HavannaRestAPI.DevResultInfoTable;
+using static DeviceLib.DatabaseManager.Database;
+using static DeviceLib.HavannaRestAPI.DevResultInfoTable;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -99,6 +99,8 @@ namespace DeviceLib
                 mFileManager.ArchiveResultFile(result.Id);
 
                 RefreshList();
+                Factory.GetInstance().GetCommonMessageMediator().Send(new ApplicationEventArgs(
+                    ApplicationEventArgs.EventSrc.RESUTLS, ApplicationEventArgs.EventType.ResultsListUpdated));
             }
 
             // The result is true even when no matching id was found.

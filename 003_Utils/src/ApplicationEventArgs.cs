@@ -51,6 +51,12 @@ namespace Utils
             IHwDevice,
             PlateControl_Honeycomb,
             ExecutionStatusEngine,
+            SUBJECT_DEVICE_MANAGER,
+            SUBJECT_PROTOCOL_EDITOR,
+            SUBJECT_SELECTED_DEVICE,
+            RESUTLS,
+            COLOR_DISPLAY,
+            DESIGN_DISPLAY,
         }
 
         /// <summary>
@@ -103,7 +109,21 @@ namespace Utils
             SHAKING_RECOVERY,
             SHAKING_INTERVAL,
             MEAS_DURATION,
-            MEAS_INTERVAL
+            MEAS_INTERVAL,
+
+            EVENT_DEVICE_STATUS_CHANGED,
+            RESULT_READ_FROM_DEVICE,
+            WellChangedOnEmptyplate,
+            WellDoubleClickedOnEmptyplate,
+            ProtocolTemperatureChange,
+            EVENT_SAVE_PROTOCOL,
+            EVENT_DELET_PROTOCOL,
+            EVENT_NEW_PROTOCOL_CREATED,
+            EVENT_BACKUP_IMPORTED,
+            EVENT_DEVICE_CONFIGURATION_CHANGED,
+            EVENT_START_DEVICE_REBOOT,
+            ActiveDeviceClosed,
+            ResultsListUpdated
         }
 
         /// <summary>
