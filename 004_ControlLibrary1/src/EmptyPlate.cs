@@ -356,7 +356,7 @@ namespace ControlLibrary1
             var rect = new Rectangle(x, y, WellSize, (int)(10 * RowDist));
 
             paPlate.Invalidate(rect);
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
 
         }
 
@@ -385,7 +385,7 @@ namespace ControlLibrary1
             var rect = new Rectangle((int)FirstColX, Y, Width, WellSize);
 
             paPlate.Invalidate(rect);
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
         }
 
         private void chkRow2_Click(object sender, EventArgs e) {
@@ -408,7 +408,7 @@ namespace ControlLibrary1
             var rect = new Rectangle((int)FirstColX, Y, Width, WellSize);
 
             paPlate.Invalidate(rect);
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace ControlLibrary1
             else
                 SelectAll = selGroup;
 
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
         }
 
         public void UnselectAll() {
@@ -693,7 +693,7 @@ namespace ControlLibrary1
                     }
                 }
                 if (found && selected[Col - 1, Row - 1] != 0)
-                    mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.DESIGN_DISPLAY, ApplicationEventArgs.EventType.CLICKED, (object)Number));
+                    mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.DESIGN_DISPLAY, ApplicationEventArgs.EventType.WellDoubleClickedOnEmptyplate, (object)Number));
                 return;
             }
             // left button mode
@@ -713,7 +713,7 @@ namespace ControlLibrary1
 
             var rect = new Rectangle(x, y, WellSize, WellSize);
 
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
 
             paPlate.Invalidate(rect);
         }
