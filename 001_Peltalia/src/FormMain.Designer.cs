@@ -75,7 +75,6 @@ namespace Peltalia
             this.tabMainControl.TabPages.AddRange(new[] { this.tabPROTOCOLS, this.tabDEVICES, this.tabRESULTS, this.tabGasCtrl });
             this.panel1 = Put(new Panel(), this, 0, 0, 1300, 90);
             this.panel1.Dock = DockStyle.Top;
-            this.panel1.BackColor = Color.White;
             this.statusStrip1 = Put(new StatusStrip(), this, 0, 0, 1300, 22);
 
             // Top bar
@@ -95,9 +94,7 @@ namespace Peltalia
             this.btnGasCtrl.Visible = false;
 
             // Protocols page: the button row, the settings at the left, the two plates at the right
-            this.splitContainer1 = Put(new SplitContainer(), this.tabPROTOCOLS, 0, 0, 1290, 700);
-            this.splitContainer1.Dock = DockStyle.Fill;
-            this.splitContainer1.FixedPanel = FixedPanel.Panel1;
+            this.splitContainer1 = Put(new SplitContainer(), this.tabPROTOCOLS, 0, 40, 1290, 690);
             this.splitContainer1.SplitterDistance = 390;
             this.paProtocolButtons = Put(new Panel(), this.tabPROTOCOLS, 0, 0, 1290, 40);
             this.paProtocolButtons.Dock = DockStyle.Top;
