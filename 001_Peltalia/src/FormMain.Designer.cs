@@ -248,6 +248,7 @@ namespace Peltalia
             {
                 column.Width = 120;
                 this.listViewDevices.Columns.Add(column);
+                column.Text = "";
             }
             // The ten rows that ShowStatusForOneDevice fills, one subitem per slot.
             foreach (string caption in new[] { "IP address", "Ejector", "Status", "Selected", "Active protocol", "Execution status", "Started", "Remaining", "New results", "Local results" })
