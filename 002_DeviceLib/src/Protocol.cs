@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -27,7 +28,7 @@ namespace DeviceLib
         public TimeSpan ShakingRecoveryTime, ShakingDuration, ShakingInterval, Duration, MeasurementInterval, LogInterval;
         public List<FilterItem> Filters = new List<FilterItem>();
         public List<WellCategory> WellCategories = new List<WellCategory>();
-        public List<WellInfo> Wells = new List<WellInfo>();
+        public ObservableCollection<WellInfo> Wells = new ObservableCollection<WellInfo>();
 
         public Protocol()
         {
