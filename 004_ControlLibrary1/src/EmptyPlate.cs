@@ -1,5 +1,5 @@
 using System;
-using System.Collections.ObjectModel;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -66,7 +66,7 @@ namespace ControlLibrary1
         int WellSize = 30;
         int SecondColY = 48;
         int A6 = 6;
-        private ObservableCollection<WellInfo> wells;
+        private List<WellInfo> wells;
         /// <summary>
         /// This is the design grid, indexed [column, row] with both in 0..9. The well number within
         /// the plate is column*10 + row + 1, so [2, 3] is well 24. 0 means unassigned, 1..50 is a
@@ -356,7 +356,7 @@ namespace ControlLibrary1
             var rect = new Rectangle(x, y, WellSize, (int)(10 * RowDist));
 
             paPlate.Invalidate(rect);
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
 
         }
 
@@ -385,7 +385,7 @@ namespace ControlLibrary1
             var rect = new Rectangle((int)FirstColX, Y, Width, WellSize);
 
             paPlate.Invalidate(rect);
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
         }
 
         private void chkRow2_Click(object sender, EventArgs e) {
@@ -408,7 +408,7 @@ namespace ControlLibrary1
             var rect = new Rectangle((int)FirstColX, Y, Width, WellSize);
 
             paPlate.Invalidate(rect);
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace ControlLibrary1
             else
                 SelectAll = selGroup;
 
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
         }
 
         public void UnselectAll() {
@@ -693,7 +693,7 @@ namespace ControlLibrary1
                     }
                 }
                 if (found && selected[Col - 1, Row - 1] != 0)
-                    mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.DESIGN_DISPLAY, ApplicationEventArgs.EventType.CLICKED, (object)Number));
+                    mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.DESIGN_DISPLAY, ApplicationEventArgs.EventType.WellDoubleClickedOnEmptyplate, (object)Number));
                 return;
             }
             // left button mode
@@ -713,7 +713,7 @@ namespace ControlLibrary1
 
             var rect = new Rectangle(x, y, WellSize, WellSize);
 
-            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.UPDATED, null));
+            mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
 
             paPlate.Invalidate(rect);
         }
