@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -66,7 +66,7 @@ namespace ControlLibrary1
         int WellSize = 30;
         int SecondColY = 48;
         int A6 = 6;
-        private List<WellInfo> wells;
+        private ObservableCollection<WellInfo> wells;
         /// <summary>
         /// This is the design grid, indexed [column, row] with both in 0..9. The well number within
         /// the plate is column*10 + row + 1, so [2, 3] is well 24. 0 means unassigned, 1..50 is a
