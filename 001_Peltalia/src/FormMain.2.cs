@@ -169,6 +169,7 @@ namespace Peltalia
             // the device is saved with an empty name.
             newdev.Name = text;
             mDatabaseManager.SaveDevice(newdev);
+            CopyIQTest();
             // newdev is cleared before the list refresh, so the next StatusChanged message does
             // not open the dialog again.
             newdev = null;

@@ -488,6 +488,19 @@ namespace Peltalia
 
             newdev = mDeviceManager.AddDevice(ip.ToString(), "", "");
 
+            //Get device temperature Volume, protocols and results 
+            newdev.UpdateDeviceStatus();
+            ListAllDevices(-1);
+
+            DeviceTimer.Enabled = cbMonitor.Checked;
+
+        }
+
+        /// <summary>
+        /// Called by NewDeviceDlg, once the first status has given newdev its serial number.
+        /// </summary>
+        private void CopyIQTest()
+        {
             //Copy IQ OQ test protocol
             mFileManager.CreateDirectories(newdev.SerialNumber);
 
@@ -497,13 +510,6 @@ namespace Peltalia
             {
                 System.IO.File.Copy(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), bsc_IQ_test), Path.Combine(mFileManager.ProtocolFolder, bsc_IQ_test));
             }
-
-            //Get device temperature Volume, protocols and results 
-            newdev.UpdateDeviceStatus();
-            ListAllDevices(-1);
-
-            DeviceTimer.Enabled = cbMonitor.Checked;
-
         }
 
 

@@ -232,6 +232,7 @@ namespace Peltalia
 			{
 				ShowActivateStatus(dev, col);
 				ActivateDevice(dev);
+				ShowStatusForOneDevice(dev, col);
 			}
 		}
 
