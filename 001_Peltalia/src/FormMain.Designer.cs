@@ -246,9 +246,9 @@ namespace Peltalia
             foreach (ColumnHeader column in new[] { this.device1 = new ColumnHeader(), this.device2 = new ColumnHeader(), this.device3 = new ColumnHeader(), this.device4 = new ColumnHeader(),
                 this.device5 = new ColumnHeader(), this.device6 = new ColumnHeader(), this.device7 = new ColumnHeader(), this.device8 = new ColumnHeader() })
             {
+                column.Text = "";
                 column.Width = 120;
                 this.listViewDevices.Columns.Add(column);
-                column.Text = "";
             }
             // The ten rows that ShowStatusForOneDevice fills, one subitem per slot.
             foreach (string caption in new[] { "IP address", "Ejector", "Status", "Selected", "Active protocol", "Execution status", "Started", "Remaining", "New results", "Local results" })
