@@ -34,7 +34,10 @@ namespace Instrument
             Console.WriteLine("instrument stand-in " + args[1] + " listening on http://" + args[0] + "/");
             while (true)
             {
-                instrument.Handle(listener.GetContext());
+                // A client that went away, or a bodyless POST that the listener already answered
+                // with 411, must not end the stand-in.
+                try { instrument.Handle(listener.GetContext()); }
+                catch (Exception ex) when (ex is ObjectDisposedException || ex is HttpListenerException || ex is IOException) { Console.WriteLine(ex.Message); }
             }
         }
     }
