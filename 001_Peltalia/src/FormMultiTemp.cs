@@ -334,7 +334,7 @@ namespace Peltalia
             instr = instr.TrimEnd(',') + "]}";
 
             if (await DeviceLib.Factory.GetInstance().GetDeviceManager().ActiveDevice.Start_temp_runner(instr))
-                System.Windows.MessageBox.Show("temprunner started");
+                MessageBox.Show("temprunner started");
         }
 
         private void nUDTemp1_Click(object sender, EventArgs e)
