@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using DeviceLib;
 using ControlLibrary1;
-using WinSCP;
 using ClosedXML.Utils;
 
 namespace Peltalia
