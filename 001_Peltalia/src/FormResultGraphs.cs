@@ -31,6 +31,7 @@ namespace Peltalia
         {
             InitializeComponent();
             RG = this;
+            UpdateView();
         }
 
         private static FormMain Main => FormMain.MainForm;
@@ -164,6 +165,7 @@ namespace Peltalia
         {
             btnCSV.Enabled = btnBSM.Enabled = btnExcel.Enabled = fResPlates != null;
             btnArchive.Enabled = fResPlates != null && mShownFile != null;
+            clbGroups.Invalidate();
             paPlate1.Invalidate();
             paPlate2.Invalidate();
             paGraph.Invalidate();
@@ -258,7 +260,8 @@ namespace Peltalia
         }
 
         /// <summary>
-        /// Draws the series over time (0 to the last point) in a frame with four grid steps.
+        /// Draws the series over the protocol's duration (or to the last point if later), with
+        /// four grid steps.
         /// </summary>
         private void DrawChart(Graphics g, Rectangle area, string title, string format, List<(string Name, Color Color, List<DataPoint> Points)> series)
         {
@@ -270,7 +273,7 @@ namespace Peltalia
             List<DataPoint> all = series.Where(s => s.Points != null).SelectMany(s => s.Points).ToList();
             if (all.Count == 0 || plot.Width <= 0 || plot.Height <= 0)
                 return;
-            double tMax = Math.Max(1, all.Max(d => d.Time.TotalSeconds));
+            double tMax = new[] { 1, fResPlates.UsedProtocol.Duration.TotalSeconds, all.Max(d => d.Time.TotalSeconds) }.Max();
             double yMin = all.Min(d => d.Value), yMax = all.Max(d => d.Value);
             if (yMax - yMin < 1e-6)
             {
