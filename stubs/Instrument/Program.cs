@@ -54,8 +54,9 @@ namespace Instrument
         public double Duration;
         public double? StoppedAt;
         public List<KeyValuePair<double, uint>> Steps; // temp runner: start second, centikelvin
+        public double Preheat; // real seconds of pre-heating before the protocol time starts
 
-        public double Elapsed => Math.Min(StoppedAt ?? (DateTime.Now - Started).TotalSeconds * 60, Duration);
+        public double Elapsed => Math.Min(StoppedAt ?? Math.Max(0, (DateTime.Now - Started).TotalSeconds - Preheat) * 60, Duration);
         public bool Done => StoppedAt != null || Elapsed >= Duration;
     }
 
@@ -146,6 +147,11 @@ namespace Instrument
                 case "DELETE results/id": return mRuns.RemoveAll(r => r.Id == id) > 0 ? "{}" : null;
                 case "PUT datetime": return SetClock(JObject.Parse(text));
                 case "POST commands/start": return StartRun((string)JObject.Parse(text)["protocol"], null);
+                case "POST commands/preheat": // runPreheat over SSH (stubs/runPreheat)
+                    object preheat = StartRun((string)JObject.Parse(text)["protocol"], null);
+                    if (preheat != null)
+                        mActive.Preheat = 10;
+                    return preheat;
                 case "POST commands/stop":
                     if (mActive == null || mActive.Done)
                         throw new InvalidOperationException("no run");
@@ -214,7 +220,8 @@ namespace Instrument
                 result = mActive.Id,
                 started = mActive.Started.ToString("yyyy-MM-ddTHH:mm:ss"),
                 remaining = (int)(mActive.Duration - mActive.Elapsed),
-                status = (int)(mActive.Done ? RunStatus.Completed : RunStatus.Running_normally)
+                status = (int)(mActive.Done ? RunStatus.Completed : (DateTime.Now - mActive.Started).TotalSeconds < mActive.Preheat - 3 ? RunStatus.Preheating
+                    : (DateTime.Now - mActive.Started).TotalSeconds < mActive.Preheat ? RunStatus.Preheating_Ready : RunStatus.Running_normally)
             };
             return new
             {
