@@ -120,11 +120,11 @@ namespace Peltalia
                             // Well N goes in slot N and carries index N - 1, so well 5 gives
                             // "A,<filter>,<cycle>,4,<OADate>,<value>". ToOADate gives days since
                             // 30 Dec 1899, with the time of day as the fraction (noon adds 0.5).
-                            bsms[well.Number] = prefix2 + String.Format("{0},{1},", well.Number - 1, datatime.ToOADate()) + sq;
+                            bsms[well.Number] = prefix2 + String.Format("{0},{1},", well.Number - 1, datatime.ToOADate().ToString(nfi)) + sq;
                         }
 
                         // set the first value in the block to time of the cycle and set the value to 0
-                        bsms[0] = prefix2 + String.Format("-1,{0},0", firstTime2.ToOADate());
+                        bsms[0] = prefix2 + String.Format("-1,{0},0", firstTime2.ToOADate().ToString(nfi));
 
 
                         for (int i = 0; i < 201; i++)
@@ -134,7 +134,7 @@ namespace Peltalia
                             {
                                 // Filler lines take the time of the last well written this cycle,
                                 // or the cycle start if there are no wells.
-                                bsms[i] = prefix2 + String.Format("{0},{1},0", i - 1, datatime.ToOADate());
+                                bsms[i] = prefix2 + String.Format("{0},{1},0", i - 1, datatime.ToOADate().ToString(nfi));
                             }
                             writer.WriteLine(bsms[i]);
                         }

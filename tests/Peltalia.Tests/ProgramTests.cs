@@ -53,9 +53,12 @@ namespace Peltalia.Tests
             Directory.CreateDirectory(dir);
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI"); // a decimal comma must not split a field
-            try { Export.MakeCSVExport(new SaveFileDialog { FileName = dir + "/r.csv" }, r); }
+            try
+            {
+                Export.MakeCSVExport(new SaveFileDialog { FileName = dir + "/r.csv" }, r);
+                Export.MakeBSMExport(new SaveFileDialog { FileName = dir + "/r.bsm" }, r);
+            }
             finally { Thread.CurrentThread.CurrentCulture = culture; }
-            Export.MakeBSMExport(new SaveFileDialog { FileName = dir + "/r.bsm" }, r);
             Export.MakeExcelExport(new SaveFileDialog { FileName = dir + "/r.xlsx" }, r);
 
             Assert.Equal(new[] { "Filter: 1", "Time,Well-1,sample(5),", "00:01:00,0.123,1.25,", "00:02:00,0.75,1.5,", "",
