@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using ControlLibrary1;
 using static Peltalia.FormMain;
@@ -309,6 +311,10 @@ namespace Peltalia
                                 MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     return;
                 FormMain.MainForm.btnSendToDevice_Click(sender, e);
+                // The send is not awaitable: it clears Downloading after the upload, then shows
+                // frmWait, which must close before a message box opens over it.
+                while (FormMain.MainForm.CurrentProtocolFile.Downloading || Application.OpenForms.OfType<frmWait>().Any())
+                    await Task.Delay(100);
             }
 
             // Escapes the name for a JSON string literal. Backslashes are escaped before quotes so
