@@ -95,13 +95,16 @@ namespace DeviceLib
                 }
                 else
                 {
-                    // set inactive and see if we have results yet
+                    // set inactive and see if we have results yet. Live results switched on but
+                    // not yet shown were meant for this new run, so they stay on.
+                    bool live = LiveResultsEnabled && ActiveResult == null;
                     Active = false;
                     if (ActiveResult == null)
                     {
                         Result res = await mDevice.GetResult(ResultUUID);
                         ActiveResult = res;
                     }
+                    LiveResultsEnabled = live;
                 }
             }
             return Active;
