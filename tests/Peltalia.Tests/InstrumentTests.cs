@@ -189,6 +189,32 @@ namespace Peltalia.Tests
         }
 
         [Fact]
+        public async Task Job3_LiveResultsSwitchedOnWhileAFinishedRunIsReportedShowTheNextRun()
+        {
+            IHwDevice dev = await ReadyDevice();
+            Protocol p = await UploadedProtocol(dev, 1);
+            Assert.True(await dev.StartProtocol(p.UUID));
+            Assert.True(await Poll(dev, () => dev.ExeStatus.ProtocolName == p.Name && dev.DeviceStatus == DeviceStatusEnum.Ready));
+            string first = dev.ExeStatus.ResultUUID;
+            Result shown = null;
+            MessageReceivedEventHandler onMessage = e =>
+            {
+                if (e.Event == ApplicationEventArgs.EventType.RESULT_READ_FROM_DEVICE) shown = (Result)e.Data;
+            };
+            mStub.F.GetCommonMessageMediator().MessageReceived += onMessage;
+
+            dev.ESELiveUpdateWait = 0;
+            dev.EnableLiveResults = true;
+            Assert.True(await dev.StartProtocol(p.UUID));
+            bool delivered = await Poll(dev, () => shown != null);
+            mStub.F.GetCommonMessageMediator().MessageReceived -= onMessage;
+
+            Assert.True(delivered);
+            Assert.NotEqual(first, dev.ExeStatus.ResultUUID);
+            Assert.Equal(Guid.Parse(dev.ExeStatus.ResultUUID), shown.UUID);
+        }
+
+        [Fact]
         public async Task Job4_ResultIsNewThenDownloadedThenDeletedOnTheInstrument()
         {
             IHwDevice dev = await ReadyDevice();
