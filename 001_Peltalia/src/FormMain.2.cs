@@ -78,6 +78,7 @@ namespace Peltalia
                                 }
                                 break;
                             case ApplicationEventArgs.EventType.MEAS_INTERVAL:
+                            case ApplicationEventArgs.EventType.MEAS_DURATION:
                                 CanSaveProtocol(protocolChanged: true);
                                 break;
                             case ApplicationEventArgs.EventType.SHAKING_RECOVERY:
@@ -799,6 +800,7 @@ namespace Peltalia
             p = btnSortProts.PointToScreen(p);
             frmSortProtos.Location = p;
             frmSortProtos.ShowDialog(this);
+            UpdateProtocolList();
         }
 
         private bool ProtocolHasChangedQ()

@@ -201,9 +201,9 @@ namespace DeviceLib
                     return; //return because this message is from a new device connected with the same IP, soon it will be updated.
                 }
 
-                await UpdateStatus(status);
-
                 UpdateFilterList(await mApi.GetFilterList_Async());
+
+                await UpdateStatus(status);
 
                 HavannaRestAPI.DevStatistics stat = await mApi.GetStatistics_Async();
 
@@ -737,7 +737,7 @@ namespace DeviceLib
                 return;
             }
 
-            NewResults = MyResultManager.NewResultlist.Count;
+            NewResults = 0;
 
             MyResultManager.NewResultsTable.Clear();
 
