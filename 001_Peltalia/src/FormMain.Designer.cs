@@ -6,8 +6,24 @@ using Res = DeviceLib.Resources.Resources;
 
 namespace Peltalia
 {
-    public partial class FormMain
+    public partial class FormMain : IMessageFilter
     {
+        /// <summary>
+        /// Under Mono without a window manager the form does not get the focus back after a modal
+        /// dialog, and a NumericUpDown's arrows never take it, so a click would leave the control
+        /// unfocused and the handlers that test Focused would drop the change. A left click in
+        /// this form focuses the first selectable control from the one under the mouse up.
+        /// </summary>
+        public bool PreFilterMessage(ref Message m)
+        {
+            Control c = m.Msg == 0x201 ? FromChildHandle(m.HWnd) : null;
+            while (c != null && !c.CanSelect)
+                c = c.Parent;
+            if (c != null && c.FindForm() == this)
+                c.Focus();
+            return false;
+        }
+
         /// <summary>
         /// Sets the bounds and, when given, the text and Click handler of c, adds it to parent and
         /// returns it.
@@ -312,6 +328,7 @@ namespace Peltalia
             this.Load += this.FormMain_Load;
             this.Shown += this.FormMain_Shown;
             this.FormClosing += this.FormMain_FormClosing;
+            Application.AddMessageFilter(this);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
