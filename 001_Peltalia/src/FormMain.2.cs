@@ -40,6 +40,7 @@ namespace Peltalia
                     DeviceTimer.Enabled = cbMonitor.Checked;
                     break;
                 case ApplicationEventArgs.EventType.EVENT_DEVICE_STATUS_CHANGED:
+                case ApplicationEventArgs.EventType.EVENT_DEVICE_CONFIGURATION_CHANGED:
                     ShowDeviceStatus();
                     // A non-null newdev is a device waiting to be registered. NewDeviceDlg saves
                     // it and clears it.

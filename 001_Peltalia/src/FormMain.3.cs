@@ -903,9 +903,9 @@ namespace Peltalia
         private void btnStart_Click(object sender, EventArgs e)
         {
             IHwDevice dev = mDeviceManager.ActiveDevice;
-            // Status is refreshed first so the running check uses current data.
+            // The refresh is not awaited: the check reads the status of the poll before it.
             dev.UpdateDeviceStatus();
-            if (dev.ExecutionStatus != null && dev.ExecutionStatus.Length > 0 && dev.ExecutionStatus == "Running")
+            if (dev.ExecutionStatus != null && dev.ExecutionStatus.Length > 0 && dev.ExecutionStatus == DeviceLib.Resources.Resources.hub_protocol_status_running_normally_txt)
             {
                 MessageBox.Show("Instrument is running. Please wait until finished", "Attention!", MessageBoxButtons.OK);
             }
