@@ -39,8 +39,19 @@ namespace Peltalia
                     FormResultGraphs.RG.fResPlates = null;
                     DeviceTimer.Enabled = cbMonitor.Checked;
                     break;
-                case ApplicationEventArgs.EventType.EVENT_DEVICE_STATUS_CHANGED:
                 case ApplicationEventArgs.EventType.EVENT_DEVICE_CONFIGURATION_CHANGED:
+                    // Sent after every poll: the table follows (Remaining counts down) while the
+                    // result lists, which the user may have sorted, are left as they are.
+                    for (int j = 0; j < 8; j++)
+                    {
+                        if (SelDevices[j] >= 0 && SelDevices[j] < mDeviceManager.Devices.Count)
+                        {
+                            ShowStatusForOneDevice(SelDevices[j], j + 1);
+                        }
+                    }
+                    DeviceTimer.Enabled = cbMonitor.Checked;
+                    break;
+                case ApplicationEventArgs.EventType.EVENT_DEVICE_STATUS_CHANGED:
                     ShowDeviceStatus();
                     // A non-null newdev is a device waiting to be registered. NewDeviceDlg saves
                     // it and clears it.
