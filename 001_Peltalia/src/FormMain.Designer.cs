@@ -13,9 +13,19 @@ namespace Peltalia
         /// dialog, and a NumericUpDown's arrows never take it, so a click would leave the control
         /// unfocused and the handlers that test Focused would drop the change. A left click in
         /// this form focuses the first selectable control from the one under the mouse up.
+        /// Mono's NumericUpDown also drops a one-key edit typed after it last lost the focus, so a
+        /// click, Tab or Enter first takes the typed text of the focused one as its value.
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
+            if (m.Msg == 0x201 || (m.Msg == 0x100 && ((Keys)m.WParam == Keys.Tab || (Keys)m.WParam == Keys.Return)))
+            {
+                Control f = ActiveControl;
+                while (!(f is NumericUpDown) && f is ContainerControl cc)
+                    f = cc.ActiveControl;
+                if (f is NumericUpDown n && decimal.TryParse(n.Text, out decimal d) && d >= n.Minimum && d <= n.Maximum && d != n.Value)
+                    n.Value = d;
+            }
             Control c = m.Msg == 0x201 ? FromChildHandle(m.HWnd) : null;
             while (c != null && !c.CanSelect)
                 c = c.Parent;
