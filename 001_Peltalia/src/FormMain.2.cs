@@ -39,6 +39,18 @@ namespace Peltalia
                     FormResultGraphs.RG.fResPlates = null;
                     DeviceTimer.Enabled = cbMonitor.Checked;
                     break;
+                case ApplicationEventArgs.EventType.EVENT_DEVICE_CONFIGURATION_CHANGED:
+                    // Sent after every poll: the table follows (Remaining counts down) while the
+                    // result lists, which the user may have sorted, are left as they are.
+                    for (int j = 0; j < 8; j++)
+                    {
+                        if (SelDevices[j] >= 0 && SelDevices[j] < mDeviceManager.Devices.Count)
+                        {
+                            ShowStatusForOneDevice(SelDevices[j], j + 1);
+                        }
+                    }
+                    DeviceTimer.Enabled = cbMonitor.Checked;
+                    break;
                 case ApplicationEventArgs.EventType.EVENT_DEVICE_STATUS_CHANGED:
                     ShowDeviceStatus();
                     // A non-null newdev is a device waiting to be registered. NewDeviceDlg saves
@@ -78,6 +90,7 @@ namespace Peltalia
                                 }
                                 break;
                             case ApplicationEventArgs.EventType.MEAS_INTERVAL:
+                            case ApplicationEventArgs.EventType.MEAS_DURATION:
                                 CanSaveProtocol(protocolChanged: true);
                                 break;
                             case ApplicationEventArgs.EventType.SHAKING_RECOVERY:
@@ -799,6 +812,7 @@ namespace Peltalia
             p = btnSortProts.PointToScreen(p);
             frmSortProtos.Location = p;
             frmSortProtos.ShowDialog(this);
+            UpdateProtocolList();
         }
 
         private bool ProtocolHasChangedQ()
