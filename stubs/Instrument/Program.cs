@@ -219,7 +219,7 @@ namespace Instrument
                 protocol = mActive.Protocol.UUID,
                 result = mActive.Id,
                 started = mActive.Started.ToString("yyyy-MM-ddTHH:mm:ss"),
-                remaining = (int)(mActive.Duration - mActive.Elapsed),
+                remaining = mActive.Done ? 0 : (int)(mActive.Duration - mActive.Elapsed),
                 status = (int)(mActive.Done ? RunStatus.Completed : (DateTime.Now - mActive.Started).TotalSeconds < mActive.Preheat - 3 ? RunStatus.Preheating
                     : (DateTime.Now - mActive.Started).TotalSeconds < mActive.Preheat ? RunStatus.Preheating_Ready : RunStatus.Running_normally)
             };
