@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ClosedXML.Excel;
@@ -102,6 +103,50 @@ namespace Peltalia.Tests
             // btnAddOld_Click appends a last octet 0..254 to the setting.
             string prefix = ConfigurationManager.OpenExeConfiguration(exe).AppSettings.Settings["OldDeviceIpPrefix"].Value;
             Assert.All(new[] { "0", "254" }, octet => Assert.True(IPAddress.IsLoopback(IPAddress.Parse(prefix + octet))));
+        }
+
+        [Fact]
+        public void ProtocolSavedInTheMainWindowReopensWithEveryValueItHad()
+        {
+            ProtocolManager pm = TestHome.Fresh().GetProtocolManager();
+            pm.CreateNewProtocol();
+            Protocol p = pm.ActiveProtocol;
+            p.Name = "Shake";
+            p.UseShaking = true;
+            p.Wells.Add(new WellInfo(1, null, "Well-1"));
+            p.Filters.Add(new FilterItem("405"));
+            p.Duration = TimeSpan.FromHours(2);
+            p.MeasurementInterval = TimeSpan.FromMinutes(5);
+            pm.SaveProtocol(p);
+            List<string> shown = new List<string>();
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 })
+            using (FormMain form = new FormMain())
+            {
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(w => w.Modal).ToList())
+                    {
+                        shown.Add(box.Text);
+                        box.Close();
+                    }
+                };
+                closer.Start();
+                ComboBox Combo(string name) => (ComboBox)typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                form.Show(); // Load opens the only protocol; Shown warns that no instrument is known
+                foreach ((int type, int pattern) in new[] { (4, 1), (1, 2) })
+                {
+                    Combo("cbShakeType").SelectedIndex = type;
+                    Combo("cbShakePattern").SelectedIndex = pattern;
+                    form.btnSaveProto_Click(null, EventArgs.Empty); // saves, then opens the file again
+                    Assert.Equal((type, pattern), (Combo("cbShakeType").SelectedIndex, Combo("cbShakePattern").SelectedIndex));
+                    string saved = File.ReadAllText(form.CurrentProtocol.FilePath);
+                    Protocol reopened = pm.OpenProtocol(form.CurrentProtocol.FilePath);
+                    Assert.Equal(((Protocol.ShakeTrigger)type, (Protocol.ShakePattern)pattern), (reopened.ShakingTrigger, reopened.ShakingPattern));
+                    form.btnSaveProto_Click(null, EventArgs.Empty); // nothing changed: the same file
+                    Assert.Equal(saved, File.ReadAllText(form.CurrentProtocol.FilePath));
+                }
+            }
+            Assert.Equal("Warning", Assert.Single(shown));
         }
 
         [Fact]
