@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Net;
 using System.Reflection;
@@ -575,6 +576,15 @@ namespace Peltalia
         /// <param name="sender"></param>
         /// <param name="e"></param>
         public async void btnSendToDevice_Click(object sender, EventArgs e)
+        {
+            await SendToDevice();
+        }
+
+        /// <summary>
+        /// The send of btnSendToDevice_Click; it ends when the wait box has closed, so a caller
+        /// that must wait for the upload (FormMultiTemp's Start) awaits it.
+        /// </summary>
+        public async Task SendToDevice()
         {
             DeviceTimer.Enabled = false;
             if (mDeviceManager.ActiveDevice != null)

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using ControlLibrary1;
 using static Peltalia.FormMain;
@@ -310,11 +308,7 @@ namespace Peltalia
                                 "at first. Send now?", "Run multi-temp",
                                 MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                     return;
-                FormMain.MainForm.btnSendToDevice_Click(sender, e);
-                // The send is not awaitable: it clears Downloading after the upload, then shows
-                // frmWait, which must close before a message box opens over it.
-                while (FormMain.MainForm.CurrentProtocolFile.Downloading || Application.OpenForms.OfType<frmWait>().Any())
-                    await Task.Delay(100);
+                await FormMain.MainForm.SendToDevice();
             }
 
             // Escapes the name for a JSON string literal. Backslashes are escaped before quotes so
