@@ -9,7 +9,6 @@ namespace Peltalia
     /// </summary>
     public class FormGasCtrl : Form
     {
-        private const string keyName = @"HKEY_CURRENT_USER\Peltalia";
         private SerialPort mPort;
         public ComboBox cbxPorts;
 
@@ -36,12 +35,12 @@ namespace Peltalia
         /// <summary>Selects the port saved by SaveCommPort, or "None".</summary>
         public void SelectPort()
         {
-            cbxPorts.SelectedIndex = Math.Max(0, cbxPorts.Items.IndexOf(Microsoft.Win32.Registry.GetValue(keyName, "Gas Ctrl Port", "")));
+            cbxPorts.SelectedIndex = Math.Max(0, cbxPorts.Items.IndexOf(Microsoft.Win32.Registry.GetValue(FormMain.keyName, "Gas Ctrl Port", "")));
         }
 
         public void SaveCommPort()
         {
-            Microsoft.Win32.Registry.SetValue(keyName, "Gas Ctrl Port", cbxPorts.Text);
+            Microsoft.Win32.Registry.SetValue(FormMain.keyName, "Gas Ctrl Port", cbxPorts.Text);
         }
 
         public void Disconnect()

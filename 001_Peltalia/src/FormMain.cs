@@ -497,7 +497,7 @@ namespace Peltalia {
         private int WorkMode;
         private const string userRoot = "HKEY_CURRENT_USER";
         private const string subkey = "Peltalia";
-        private const string keyName = userRoot + @"\" + subkey;
+        internal const string keyName = userRoot + @"\" + subkey;
         public Result mLiveResult;
         private string ResultsExportDirectory;
         private int ActivePage;
