@@ -46,6 +46,25 @@ namespace Peltalia.Tests
             return f.GetResultManager().OpenResultFile(id.ToString());
         }
 
+        /// <summary>
+        /// Every 200 ms closes the open forms that <paramref name="which"/> picks (the message
+        /// boxes a test's call shows) and records their titles in <paramref name="shown"/>.
+        /// </summary>
+        private static System.Windows.Forms.Timer BoxCloser(List<string> shown, Func<Form, bool> which)
+        {
+            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(which).ToList())
+                {
+                    shown.Add(box.Text);
+                    box.Close();
+                }
+            };
+            closer.Start();
+            return closer;
+        }
+
         [Fact]
         public void ExportsAsCsvBsmAndExcelHoldTheWellsValues()
         {
@@ -119,18 +138,9 @@ namespace Peltalia.Tests
             p.MeasurementInterval = TimeSpan.FromMinutes(5);
             pm.SaveProtocol(p);
             List<string> shown = new List<string>();
-            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 })
+            using (BoxCloser(shown, w => w.Modal))
             using (FormMain form = new FormMain())
             {
-                closer.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(w => w.Modal).ToList())
-                    {
-                        shown.Add(box.Text);
-                        box.Close();
-                    }
-                };
-                closer.Start();
                 ComboBox Combo(string name) => (ComboBox)typeof(FormMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 form.Show(); // Load opens the only protocol; Shown warns that no instrument is known
                 foreach ((int type, int pattern) in new[] { (4, 1), (1, 2) })
@@ -183,18 +193,9 @@ namespace Peltalia.Tests
             TestHome.Fresh();
             string ip = InstrumentFixture.FreeAddress();
             List<string> shown = new List<string>();
-            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 })
             using (FormSFTP form = new FormSFTP())
+            using (BoxCloser(shown, w => w != form))
             {
-                closer.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(w => w != form).ToList())
-                    {
-                        shown.Add(box.Text);
-                        box.Close();
-                    }
-                };
-                closer.Start();
                 Assert.Null(form.ExecuteAction("uptime", ip));
             }
             Assert.Equal("Instrument command " + ip, Assert.Single(shown));
