@@ -910,11 +910,11 @@ namespace Peltalia
             }
         }
 
-        private void btnStart_Click(object sender, EventArgs e)
+        private async void btnStart_Click(object sender, EventArgs e)
         {
             IHwDevice dev = mDeviceManager.ActiveDevice;
-            // The refresh is not awaited: the check reads the status of the poll before it.
-            dev.UpdateDeviceStatus();
+            // Status is refreshed first so the running check uses current data.
+            await dev.UpdateDeviceStatus();
             if (dev.ExecutionStatus != null && dev.ExecutionStatus.Length > 0 && dev.ExecutionStatus == DeviceLib.Resources.Resources.hub_protocol_status_running_normally_txt)
             {
                 MessageBox.Show("Instrument is running. Please wait until finished", "Attention!", MessageBoxButtons.OK);

@@ -47,7 +47,7 @@ namespace DeviceLib
         /// DeviceStatus, ConnectionStatus and StatusTxt are meant to be read after this method has
         /// refreshed them.
         /// </summary>
-        void UpdateDeviceStatus();
+        System.Threading.Tasks.Task UpdateDeviceStatus();
 
         int NewResults { get; set; }
 

@@ -179,7 +179,7 @@ namespace DeviceLib
         /// one from a malformed reply, lands in the catch block. ConnectionStatus becomes Available
         /// only after every call has succeeded.
         /// </summary>
-        public async void UpdateDeviceStatus()
+        public async Task UpdateDeviceStatus()
         {
             try
             {
