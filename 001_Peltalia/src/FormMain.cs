@@ -305,7 +305,7 @@ namespace Peltalia {
             itemRectangle.X += 22;
             Font font = new Font("Arial", 9f);
 
-            DataRow dataRow = dt.Rows[e.Index];
+            DataRow dataRow = ((DataRowView)this.lbDevResults.Items[e.Index]).Row;
 
             string s1 = dataRow["Name"].ToString();
             string s2 = dataRow["Date"].ToString();
@@ -445,6 +445,11 @@ namespace Peltalia {
                     break;
                 }
                 i++;
+            }
+            // CreateDirectories pointed the folders at each listed device in turn; they follow the
+            // active device again.
+            if (this.mDeviceManager.ActiveDevice != null) {
+                this.mFileManager.SelectDevice(this.mDeviceManager.ActiveDevice.SerialNumber);
             }
 
             this.cbMonitor.Enabled = true;
