@@ -7,7 +7,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading.Tasks;
+using System.Windows.Forms;
+using Microsoft.Win32;
 using Utils;
 using Xunit;
 
@@ -294,6 +297,78 @@ namespace Peltalia.Tests
             Assert.True(await Poll(next, () => next.DeviceStatus == DeviceStatusEnum.Ready));
             Assert.Equal("SN-SECOND", next.SerialNumber);
             DM.RemoveDevice(address);
+        }
+
+        /// <summary>
+        /// FormMain's Instrument page with a second instrument listed after the active one:
+        /// downloads go to the active instrument's folder, deleting a result keeps the list
+        /// drawn, and Start warns from the status it has just read, not from the poll before.
+        /// </summary>
+        [Fact]
+        public async Task Job7_MainWindowDownloadsDeletesAndStartsOnTheActiveOfTwoInstruments()
+        {
+            IHwDevice dev = await ReadyDevice();
+            Protocol shortRun = await UploadedProtocol(dev, 1), longRun = await UploadedProtocol(dev, 600);
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.True(await dev.StartProtocol(shortRun.UUID));
+                await Task.Delay(1500);
+            }
+            Assert.True(await Poll(dev, () => dev.ExeStatus.Active && dev.ExecutionStatus == DeviceLib.Resources.Resources.hub_protocol_status_completed_txt));
+            string otherIp = InstrumentFixture.FreeAddress();
+            mStub.Start(otherIp, "SN-OTHER", "Other");
+            IHwDevice other = DM.AddDevice(otherIp, "", "");
+            Assert.True(await Poll(other, () => other.DeviceStatus == DeviceStatusEnum.Ready));
+            string key = (string)typeof(FormMain).GetField("keyName", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Registry.SetValue(key, "S_" + dev.SerialNumber, 1);
+            Registry.SetValue(key, "S_" + other.SerialNumber, 1);
+            Registry.SetValue(key, "Active", dev.SerialNumber);
+
+            // From here on the form's handlers run on this thread, so it pumps instead of awaiting.
+            void Pump(Func<bool> until) { for (int i = 0; i < 150 && !until(); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); } }
+            List<string> shown = new List<string>();
+            List<Exception> errors = new List<Exception>(); // what the form's handlers threw
+            System.Threading.ThreadExceptionEventHandler onError = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += onError;
+            using (ProgramTests.BoxCloser(shown, w => w.Modal))
+            using (FormMain form = new FormMain())
+            {
+                void Click(string handler) => typeof(FormMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                ListBox list = (ListBox)typeof(FormMain).GetField("lbDevResults", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                DataTable table = dev.MResultManager.NewResultsTable;
+                form.Show();
+                Click("btnDevices_Click");
+                Pump(() => table.Rows.Cast<DataRow>().Count(r => r["State"].ToString() == "1") >= 2);
+
+                string results = Path.Combine(TestHome.Root, "Peltalia", dev.SerialNumber, "results");
+                int files = Directory.GetFiles(results, "*.bsr").Length;
+                list.SelectedIndex = table.Rows.IndexOf(table.Rows.Cast<DataRow>().First(r => r["State"].ToString() == "1"));
+                Click("btnDownload_Click");
+                Pump(() => Directory.GetFiles(results, "*.bsr").Length > files);
+                Assert.Equal(files + 1, Directory.GetFiles(results, "*.bsr").Length);
+                Assert.Empty(Directory.GetFiles(Path.Combine(TestHome.Root, "Peltalia", other.SerialNumber, "results")));
+
+                int rows = list.Items.Count;
+                string deleted = table.Rows[0]["Id"].ToString();
+                list.SelectedIndex = 0;
+                Click("btnRemoveResult_Click");
+                Pump(() => list.Items.Count < rows);
+                Assert.Equal(rows - 1, list.Items.Count);
+                Assert.DoesNotContain(table.Rows.Cast<DataRow>(), r => r["Id"].ToString() == deleted);
+
+                Task<bool> started = dev.StartProtocol(longRun.UUID);
+                Pump(() => started.IsCompleted);
+                Task poll = dev.UpdateDeviceStatus(); // closes the finished run; its status still reads Completed
+                Pump(() => poll.IsCompleted);
+                Click("btnStart_Click");
+                Pump(() => shown.Count == 2);
+                Task<bool> stopped = dev.StopProtocol();
+                Pump(() => stopped.IsCompleted);
+            }
+            Application.ThreadException -= onError;
+            Assert.Empty(errors);
+            Assert.Equal(new[] { "Attention!", "Attention!" }, shown); // delete confirmed, then "Instrument is running"
+            DM.RemoveDevice(otherIp);
         }
 
         [Fact]

@@ -47,10 +47,10 @@ namespace Peltalia.Tests
         }
 
         /// <summary>
-        /// Every 200 ms closes the open forms that <paramref name="which"/> picks (the message
+        /// Every 200 ms answers OK to the open forms that <paramref name="which"/> picks (the message
         /// boxes a test's call shows) and records their titles in <paramref name="shown"/>.
         /// </summary>
-        private static System.Windows.Forms.Timer BoxCloser(List<string> shown, Func<Form, bool> which)
+        internal static System.Windows.Forms.Timer BoxCloser(List<string> shown, Func<Form, bool> which)
         {
             System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
             closer.Tick += (s, e) =>
@@ -58,7 +58,7 @@ namespace Peltalia.Tests
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(which).ToList())
                 {
                     shown.Add(box.Text);
-                    box.Close();
+                    box.DialogResult = DialogResult.OK;
                 }
             };
             closer.Start();
