@@ -324,7 +324,9 @@ namespace Peltalia.Tests
             Registry.SetValue(key, "S_" + other.SerialNumber, 1);
             Registry.SetValue(key, "Active", dev.SerialNumber);
 
-            // From here on the form's handlers run on this thread, so it pumps instead of awaiting.
+            // As under Application.Run, the form's awaits resume on this thread, which pumps instead of awaiting.
+            System.Threading.SynchronizationContext outer = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             void Pump(Func<bool> until) { for (int i = 0; i < 150 && !until(); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); } }
             List<string> shown = new List<string>();
             List<Exception> errors = new List<Exception>(); // what the form's handlers threw
@@ -366,6 +368,7 @@ namespace Peltalia.Tests
                 Pump(() => stopped.IsCompleted);
             }
             Application.ThreadException -= onError;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(outer);
             Assert.Empty(errors);
             Assert.Equal(new[] { "Attention!", "Attention!" }, shown); // delete confirmed, then "Instrument is running"
             DM.RemoveDevice(otherIp);
