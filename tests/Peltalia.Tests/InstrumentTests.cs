@@ -64,6 +64,23 @@ namespace Peltalia.Tests
         }
     }
 
+    /// <summary>
+    /// Keeps what is posted to it until the thread that pumps the forms runs it.
+    /// </summary>
+    public sealed class PumpedContext : System.Threading.SynchronizationContext
+    {
+        private readonly System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)> mPosted =
+            new System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)>();
+
+        public override void Post(System.Threading.SendOrPostCallback d, object state) => mPosted.Enqueue((d, state));
+
+        public void Run()
+        {
+            while (mPosted.TryDequeue(out (System.Threading.SendOrPostCallback call, object state) p))
+                p.call(p.state);
+        }
+    }
+
     public class InstrumentTests : IClassFixture<InstrumentFixture>
     {
         private readonly InstrumentFixture mStub;
@@ -324,54 +341,68 @@ namespace Peltalia.Tests
             Registry.SetValue(key, "S_" + other.SerialNumber, 1);
             Registry.SetValue(key, "Active", dev.SerialNumber);
 
-            // As under Application.Run, the form's awaits resume on this thread, which pumps instead of awaiting.
+            // As under Application.Run, the form's awaits resume on the thread that runs it; this
+            // one pumps (with its own context: Mono's belongs to the thread of the first control).
+            PumpedContext ui = new PumpedContext();
             System.Threading.SynchronizationContext outer = System.Threading.SynchronizationContext.Current;
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            void Pump(Func<bool> until) { for (int i = 0; i < 150 && !until(); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); } }
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(ui);
+            void Pump(Func<bool> until) { for (int i = 0; i < 150 && !until(); i++) { ui.Run(); Application.DoEvents(); System.Threading.Thread.Sleep(100); } }
             List<string> shown = new List<string>();
             List<Exception> errors = new List<Exception>(); // what the form's handlers threw
             System.Threading.ThreadExceptionEventHandler onError = (s, e) => errors.Add(e.Exception);
             Application.ThreadException += onError;
-            using (ProgramTests.BoxCloser(shown, w => w.Modal))
-            using (FormMain form = new FormMain())
+            FormMain form = new FormMain();
+            try
             {
-                void Click(string handler) => typeof(FormMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-                ListBox list = (ListBox)typeof(FormMain).GetField("lbDevResults", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                DataTable table = dev.MResultManager.NewResultsTable;
-                form.Show();
-                Click("btnDevices_Click");
-                Pump(() => table.Rows.Cast<DataRow>().Count(r => r["State"].ToString() == "1") >= 2);
+                using (ProgramTests.BoxCloser(shown, w => w.Modal))
+                {
+                    void Click(string handler) => typeof(FormMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    ListBox list = (ListBox)typeof(FormMain).GetField("lbDevResults", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    DataTable table = dev.MResultManager.NewResultsTable;
+                    form.Show();
+                    Click("btnDevices_Click");
+                    Pump(() => table.Rows.Cast<DataRow>().Count(r => r["State"].ToString() == "1") >= 2);
 
-                string results = Path.Combine(TestHome.Root, "Peltalia", dev.SerialNumber, "results");
-                int files = Directory.GetFiles(results, "*.bsr").Length;
-                list.SelectedIndex = table.Rows.IndexOf(table.Rows.Cast<DataRow>().First(r => r["State"].ToString() == "1"));
-                Click("btnDownload_Click");
-                Pump(() => Directory.GetFiles(results, "*.bsr").Length > files);
-                Assert.Equal(files + 1, Directory.GetFiles(results, "*.bsr").Length);
-                Assert.Empty(Directory.GetFiles(Path.Combine(TestHome.Root, "Peltalia", other.SerialNumber, "results")));
+                    string results = Path.Combine(TestHome.Root, "Peltalia", dev.SerialNumber, "results");
+                    int files = Directory.GetFiles(results, "*.bsr").Length;
+                    list.SelectedIndex = table.Rows.IndexOf(table.Rows.Cast<DataRow>().First(r => r["State"].ToString() == "1"));
+                    Click("btnDownload_Click");
+                    Pump(() => Directory.GetFiles(results, "*.bsr").Length > files);
+                    Assert.Equal(files + 1, Directory.GetFiles(results, "*.bsr").Length);
+                    Assert.Empty(Directory.GetFiles(Path.Combine(TestHome.Root, "Peltalia", other.SerialNumber, "results")));
 
-                int rows = list.Items.Count;
-                string deleted = table.Rows[0]["Id"].ToString();
-                list.SelectedIndex = 0;
-                Click("btnRemoveResult_Click");
-                Pump(() => list.Items.Count < rows);
-                Assert.Equal(rows - 1, list.Items.Count);
-                Assert.DoesNotContain(table.Rows.Cast<DataRow>(), r => r["Id"].ToString() == deleted);
+                    int rows = list.Items.Count;
+                    string deleted = table.Rows[0]["Id"].ToString();
+                    list.SelectedIndex = 0;
+                    Click("btnRemoveResult_Click");
+                    Pump(() => list.Items.Count < rows);
+                    Assert.Equal(rows - 1, list.Items.Count);
+                    Assert.DoesNotContain(table.Rows.Cast<DataRow>(), r => r["Id"].ToString() == deleted);
 
-                Task<bool> started = dev.StartProtocol(longRun.UUID);
-                Pump(() => started.IsCompleted);
-                Task poll = dev.UpdateDeviceStatus(); // closes the finished run; its status still reads Completed
-                Pump(() => poll.IsCompleted);
-                Click("btnStart_Click");
-                Pump(() => shown.Count == 2);
+                    Task<bool> started = dev.StartProtocol(longRun.UUID);
+                    Pump(() => started.IsCompleted);
+                    Task poll = dev.UpdateDeviceStatus(); // closes the finished run; its status still reads Completed
+                    Pump(() => poll.IsCompleted);
+                    Click("btnStart_Click");
+                    Pump(() => shown.Count == 2);
+                }
+            }
+            finally
+            {
                 Task<bool> stopped = dev.StopProtocol();
                 Pump(() => stopped.IsCompleted);
+                // The program's window lives as long as the program; this one stops hearing the instrument.
+                mStub.F.GetCommonMessageMediator().MessageReceived -= (MessageReceivedEventHandler)Delegate.CreateDelegate(typeof(MessageReceivedEventHandler), form,
+                    typeof(FormMain).GetMethod("MMsgMediator_MessageReceived", BindingFlags.NonPublic | BindingFlags.Instance));
+                form.Dispose();
+                Application.ThreadException -= onError;
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(outer);
+                DM.RemoveDevice(otherIp);
             }
-            Application.ThreadException -= onError;
-            System.Threading.SynchronizationContext.SetSynchronizationContext(outer);
             Assert.Empty(errors);
             Assert.Equal(new[] { "Attention!", "Attention!" }, shown); // delete confirmed, then "Instrument is running"
-            DM.RemoveDevice(otherIp);
         }
 
         [Fact]
