@@ -8,6 +8,7 @@ using Peltalia;
 using System.Diagnostics;
 using ClosedXML.Excel;
 using System.Globalization;
+using System.ComponentModel;
 
 namespace Peltalia
 {
@@ -115,7 +116,7 @@ namespace Peltalia
                         foreach (WellInfo well in r.UsedProtocol.Wells)
                         {
                             List<ResultFileParser.DataPoint> wellData = r.GetWellData(filterId, well.Number);
-                            datatime = firstTime2 + wellData[cycle].Time;
+                            datatime = protocolStartTime + wellData[cycle].Time;
                             String sq = Math.Round( wellData[cycle].Value,3).ToString(nfi);
                             // Well N goes in slot N and carries index N - 1, so well 5 gives
                             // "A,<filter>,<cycle>,4,<OADate>,<value>". ToOADate gives days since
@@ -169,7 +170,7 @@ namespace Peltalia
                     // it.
                     workbook.SaveAs(dialog.FileName);
 
-                    Process fileExpProcess = new Process()
+                    using (Process fileExpProcess = new Process()
                     {
                         StartInfo = new ProcessStartInfo
                         {
@@ -177,11 +178,18 @@ namespace Peltalia
                             Arguments = "/select,/root,\"" + dialog.FileName + "\"",
                             WindowStyle = ProcessWindowStyle.Normal
                         }
-                    };
-                    fileExpProcess.Start();
+                    })
+                    {
+                        fileExpProcess.Start();
+                    }
+                }
+                catch (Win32Exception)
+                {
+                    // No Explorer to show the file (no Windows shell): the workbook is saved.
                 }
                 catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, "Excel export");
                 }
             }
         }
@@ -203,6 +211,7 @@ namespace Peltalia
                 }
                 catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, "Excel export");
                 }
             }
         }
@@ -451,8 +460,8 @@ namespace Peltalia
                 workSheet.Column(i + 1).AdjustToContents();
             }
 
-            // row is left by the last series written, and col is one past its column.
-            workSheet.Range(1, 1, row - 1, col - 1).CreateTable();
+            // The table reaches the last row of the longest series, and col is one past its column.
+            workSheet.Range(1, 1, workSheet.LastRowUsed().RowNumber(), col - 1).CreateTable();
 
         }
 

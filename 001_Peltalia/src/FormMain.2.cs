@@ -657,8 +657,8 @@ namespace Peltalia
             chkFilter6.Enabled = false;
             chkFilter7.Enabled = false;
             chkFilter8.Enabled = false;
-            // When how is true, mDeviceManager.ActiveDevice must not be null.
-            if (how && mDeviceManager.ActiveDevice.Filters != null)
+            // With no active device no filter can be chosen.
+            if (how && mDeviceManager.ActiveDevice?.Filters != null)
             {
                 FilterInfo[] filters = mDeviceManager.ActiveDevice.Filters.ToArray();
                 foreach (FilterInfo filterInfo in filters)

@@ -1035,6 +1035,7 @@ namespace Peltalia
             // SelectedIndex addresses the table row directly, so the list order must match the
             // table order.
             int ix = lbDevResults.SelectedIndex;
+            if (ix == -1) return; // nothing selected
 
             if (rbShowProtocols.Checked)
             {
@@ -1092,6 +1093,7 @@ namespace Peltalia
         private async void btnRemoveResult_Click(object sender, EventArgs e)
         {
             int ix = lbDevResults.SelectedIndex;
+            if (ix == -1) return; // nothing selected
 
             if (rbShowProtocols.Checked)
             {

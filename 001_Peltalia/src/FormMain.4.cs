@@ -294,7 +294,8 @@ namespace Peltalia
 				cbExport.Enabled = true;
 			}
 			lbDevResults.Refresh();
-			lbDevResults.SelectedItem = 0;
+			if (lbDevResults.Items.Count > 0)
+				lbDevResults.SelectedIndex = 0;
 		}
 
 		private void ShowStatusForOneDevice(int ix, int col)

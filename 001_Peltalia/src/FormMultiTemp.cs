@@ -201,11 +201,15 @@ namespace Peltalia
                 return false;
             TimeSpan ts;
             int ivalue = 0;
-            Int32.TryParse(tok[0], out ivalue);
-            // This is the inverse of Value2CentK: 29815 / 100 - 273.15 = 25. The result must lie
-            // within the control's current Minimum..Maximum, because the NumericUpDown setter
-            // rejects values outside that range.
-            temp.Value = (ivalue / 100M - 27315 / 100M);
+            if (!Int32.TryParse(tok[0], out ivalue))
+                return false;
+            // This is the inverse of Value2CentK: 29815 / 100 - 273.15 = 25. A temperature outside
+            // the control's current Minimum..Maximum, which the NumericUpDown setter rejects, ends
+            // the read like a malformed line.
+            decimal value = ivalue / 100M - 27315 / 100M;
+            if (value < temp.Minimum || value > temp.Maximum)
+                return false;
+            temp.Value = value;
             Int32.TryParse(tok[1], out ivalue);
             // Durations are stored in seconds, and only days, hours and minutes are restored. For
             // example, 93780 s becomes 1 d 2 h 3 min, and any leftover seconds are dropped.
@@ -257,7 +261,8 @@ namespace Peltalia
             }
             // Setting numLoops raises ValueChanged, which sets count and enables the rows.
             // ValueChanged does not fire if the value is unchanged, so count is also set directly.
-            numLoops.Value = numItems;
+            // With no line read, numLoops keeps its minimum of 1: step 1 is always written.
+            numLoops.Value = Math.Max(numItems, 1);
             count = numItems;
         }
 

@@ -81,7 +81,8 @@ namespace DeviceLib
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return EnumHelper.GetAllValuesAndDescriptions(value.GetType());
+            // The enum type itself (as in the example) or a value of it.
+            return EnumHelper.GetAllValuesAndDescriptions(value as Type ?? value.GetType());
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -98,10 +98,11 @@ namespace DeviceLib
                     // set inactive and see if we have results yet. Live results switched on but
                     // not yet shown were meant for this new run, so they stay on.
                     bool live = LiveResultsEnabled && ActiveResult == null;
+                    string finished = ResultUUID; // Active = false clears it
                     Active = false;
                     if (ActiveResult == null)
                     {
-                        Result res = await mDevice.GetResult(ResultUUID);
+                        Result res = await mDevice.GetResult(finished);
                         ActiveResult = res;
                     }
                     LiveResultsEnabled = live;

@@ -119,9 +119,7 @@ namespace DeviceLib
 
         public string GetBinaryFilePath(string name)
         {
-            // This builds a result-folder path with the result extension; it does not use
-            // BinaryFolder.
-            return Path.Combine(ResultFolder, name + ResultFileExtension);
+            return Path.Combine(BinaryFolder, name + ResultFileExtension);
         }
 
         // ##################################################################################
@@ -282,13 +280,13 @@ namespace DeviceLib
             if (File.Exists(path))
             {
                 // The protocol is read before deletion because the database entry is removed by
-                // the UUID stored in the file. If the file cannot be parsed, p is null, the
-                // dereference throws, and the catch reports false after the file is already gone.
+                // the UUID stored in the file. A file that cannot be parsed is removed under the
+                // UUID it was found by.
                 Protocol p = OpenProtocolFile(path);
                 try
                 {
                     File.Delete(path);
-                    Factory.GetInstance().GetDatabaseManager().RemoveProtocol(p.UUID);
+                    Factory.GetInstance().GetDatabaseManager().RemoveProtocol(p?.UUID ?? uuid);
                     deleted = true;
                 }
                 catch (Exception) { }
@@ -372,12 +370,10 @@ namespace DeviceLib
 
             try // write result binary file to storage
             {
-                // Failures are swallowed, yet the file name is still returned, so a non-null
-                // result does not prove the file was written or registered.
                 File.WriteAllBytes(path, raw);
                 Factory.GetInstance().GetDatabaseManager().AddResult(path);
             }
-            catch (Exception) { }
+            catch (Exception) { return null; }
             return Path.GetFileName(path);
         }
 
@@ -393,10 +389,10 @@ namespace DeviceLib
             if (r != null)
             {
                 string path = r.Filepath;
-                // Every occurrence of "results" in the path is replaced, including any in the base
-                // folder or in the file name, so the target only matches ArchiveFolder when
-                // "results" appears just once.
-                string archivePath = path.Replace("results", "results\\archive");
+                // "archive" goes into the results folder the file lies in, whatever "results" the
+                // base folder or the file name holds.
+                int folder = path.LastIndexOf("results", path.LastIndexOfAny(new[] { '\\', '/' })) + 7;
+                string archivePath = path.Substring(0, folder) + "\\archive" + path.Substring(folder);
                 string availablePath = GetAvailablePathName(archivePath);
                 try
                 {

@@ -24,7 +24,8 @@ namespace DeviceLib
         {
             get
             {
-                CultureInfo culture = Resources.Resources.Culture;
+                // An unset Culture means the UI culture, as in the generated Resources class.
+                CultureInfo culture = Resources.Resources.Culture ?? CultureInfo.CurrentUICulture;
                 // The lookup runs on every read, so a change of Resources.Culture takes effect at
                 // once. tryParents lets a missing culture fall back to its parent.
                 string description = mResourceManager.GetResourceSet(culture, true, true).GetString(mResourceKey);

@@ -906,6 +906,7 @@ namespace DeviceLib
                 public MeasurementItem(UInt16 well, UInt32 value)
                 {
                     this.Well = well;
+                    this.IsValid = value != UInt32.MaxValue;
                     if (value == UInt32.MaxValue)
                     {
                         this.Value = 0;
@@ -918,10 +919,7 @@ namespace DeviceLib
 
                 public UInt16 Well { get; private set; }
                 public double Value { get; private set; }
-                public bool IsValid
-                {
-                    get { return Value == UInt32.MaxValue; }
-                }
+                public bool IsValid { get; private set; }
             }
 
             public MeasurementBlock(byte[] data, uint startIndex) : base(data, startIndex) { }

@@ -17,9 +17,8 @@ namespace Utils
         public static string CalculateMD5Hash(string txt)
         {
             MD5 md5 = System.Security.Cryptography.MD5.Create();
-            // ASCII turns every non-ASCII character into '?', so different texts can give the same
-            // hash.
-            byte[] inputBytes = System.Text.Encoding.ASCII.GetBytes(txt);
+            // UTF-8 gives ASCII text the same bytes as ASCII, and keeps other characters apart.
+            byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(txt);
             byte[] hash = md5.ComputeHash(inputBytes);
 
             // convert byte array to hex string

@@ -145,6 +145,7 @@ namespace ControlLibrary1
                     // The fill is inset by 1 pixel on each side so it sits inside the 3-pixel
                     // outline.
                     e.Graphics.FillEllipse(b, x + 1, y + 1, WellSize - 2, WellSize - 2);
+                    b.Dispose();
 
                     Well++;
                     int xoffset;
@@ -187,6 +188,7 @@ namespace ControlLibrary1
                     }
 
                     e.Graphics.FillEllipse(b, x + 1, y + 1, WellSize - 2, WellSize - 2);
+                    b.Dispose();
 
                     Well++;
                     // Only well 100 has three digits, so it gets a smaller offset.
@@ -199,7 +201,7 @@ namespace ControlLibrary1
                 Well += 10;
 
             }
-
+            pen.Dispose(); f.Dispose();
         }
 
         /// <summary>
@@ -250,9 +252,10 @@ namespace ControlLibrary1
                         }
                         else
                         {
-                            // Negating the value gives the hidden group's index into groupColors.
-                            Pen penNotSelected = new Pen(groupColors[-selectedX[Col, Row]], 3);
-                            e.Graphics.DrawEllipse(penNotSelected, x - 1, y - 1, WSize, WSize);
+                            // Negating the value gives the hidden group's index into groupColors;
+                            // groups above lastGroup (50) take colour 1, as when shown.
+                            using (Pen penNotSelected = new Pen(groupColors[-selectedX[Col, Row] > 50 ? 1 : -selectedX[Col, Row]], 3))
+                                e.Graphics.DrawEllipse(penNotSelected, x - 1, y - 1, WSize, WSize);
                         }
                     }
                     else
@@ -294,8 +297,8 @@ namespace ControlLibrary1
                         }
                         else
                         {
-                            Pen penNotSelected = new Pen(groupColors[-selectedX[Col, Row]], 3);
-                            e.Graphics.DrawEllipse(penNotSelected, x - 1, y - 1, WSize, WSize);
+                            using (Pen penNotSelected = new Pen(groupColors[-selectedX[Col, Row] > 50 ? 1 : -selectedX[Col, Row]], 3))
+                                e.Graphics.DrawEllipse(penNotSelected, x - 1, y - 1, WSize, WSize);
                         }
                     }
                     else
@@ -312,7 +315,7 @@ namespace ControlLibrary1
                 xoffset = 3 * size;
 
             }
-
+            pen.Dispose(); penNotActive.Dispose(); f.Dispose(); brush.Dispose();
         }
 
         /// <summary>

@@ -166,6 +166,12 @@ namespace Peltalia.Tests
             Assert.True(File.Exists(f.GetFileManager().GetArchiveFilePath("bsc_Run A")));
             Assert.Null(rm.OpenResultFile(a.ToString()));
             Assert.Equal(new[] { "ResultsListUpdated" }, events);
+
+            // A results folder that cannot be written to: no file name comes back.
+            string folder = f.GetFileManager().ResultFolder;
+            Directory.Delete(folder, true);
+            File.WriteAllText(folder, "");
+            Assert.Null(rm.SaveResultFile(new Result(Bsr.Run(NewProtocol("Run C"), Guid.NewGuid(), new DateTime(2024, 3, 1)))));
         }
 
         [Fact]
@@ -255,6 +261,21 @@ namespace Peltalia.Tests
             Assert.Null(pm.OpenProtocol(bad));
             Assert.Null(pm.OpenProtocol(bad + ".missing"));
             Assert.False(pm.DeleteProtocol(Guid.NewGuid().ToString()));
+        }
+
+        [Fact]
+        public void LocalizedDescriptionReadsTheResourceTextWithNoCultureSet()
+        {
+            Assert.Null(DeviceLib.Resources.Resources.Culture);
+            Assert.Equal(DeviceLib.Resources.Resources.hub_ejector_status_open_txt,
+                         new LocalizedDescriptionAttribute("hub_ejector_status_open_txt", typeof(DeviceLib.Resources.Resources)).Description);
+        }
+
+        [Fact]
+        public void Md5KeepsTextsApartThatDifferOnlyInNonAsciiLetters()
+        {
+            Assert.Equal("900150983CD24FB0D6963F7D28E17F72", MyUtils.CalculateMD5Hash("abc"));
+            Assert.NotEqual(MyUtils.CalculateMD5Hash("Kinetik ä"), MyUtils.CalculateMD5Hash("Kinetik ö"));
         }
 
         [Fact]

@@ -244,6 +244,15 @@ namespace Peltalia.Tests
             Assert.True(await Poll(dev, () => (id = dev.ExeStatus.ResultUUID) != null && dev.ExeStatus.ProtocolName == p.Name
                                              && dev.DeviceStatus == DeviceStatusEnum.Ready));
             Assert.True(await RowIs(dev, true, id, "1"));
+            Assert.Equal(dev.MResultManager.NewResultsTable.Rows.Cast<DataRow>().Count(r => r["State"].ToString() != "0"), dev.NewResults);
+
+            // The next run, after live results were switched on and off: the poll that sees its
+            // result fetches the finished run's final result.
+            dev.EnableLiveResults = true;
+            dev.EnableLiveResults = false;
+            Assert.True(await dev.StartProtocol(p.UUID));
+            Assert.True(await Poll(dev, () => dev.ExeStatus.Active && dev.ExeStatus.ResultUUID != id));
+            Assert.Equal(Guid.Parse(id), dev.ExeStatus.ActiveResult?.UUID);
 
             Result res = await dev.GetResult(id);
             Assert.Equal(mStub.Serial, res.DeviceSerialNumber);
@@ -371,6 +380,11 @@ namespace Peltalia.Tests
                     Pump(() => Directory.GetFiles(results, "*.bsr").Length > files);
                     Assert.Equal(files + 1, Directory.GetFiles(results, "*.bsr").Length);
                     Assert.Empty(Directory.GetFiles(Path.Combine(TestHome.Root, "Peltalia", other.SerialNumber, "results")));
+
+                    list.SelectedIndex = -1; // nothing selected: Download and Delete do nothing
+                    Click("btnDownload_Click");
+                    Click("btnRemoveResult_Click");
+                    Pump(() => true);
 
                     int rows = list.Items.Count;
                     string deleted = table.Rows[0]["Id"].ToString();

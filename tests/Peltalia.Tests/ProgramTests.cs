@@ -79,7 +79,15 @@ namespace Peltalia.Tests
                 Export.MakeBSMExport(new SaveFileDialog { FileName = dir + "/r.bsm" }, r);
             }
             finally { Thread.CurrentThread.CurrentCulture = culture; }
-            Export.MakeExcelExport(new SaveFileDialog { FileName = dir + "/r.xlsx" }, r);
+            List<string> shown = new List<string>();
+            Directory.CreateDirectory(dir + "/taken.xlsx"); // a folder where the file should go
+            using (BoxCloser(shown, w => w.Modal))
+            {
+                Export.MakeExcelExport(new SaveFileDialog { FileName = dir + "/r.xlsx" }, r);
+                Export.MakeExcelExport(new SaveFileDialog { FileName = dir + "/taken.xlsx" }, r);
+                Export.ExcelExport(dir + "/taken.xlsx", r);
+            }
+            Assert.Equal(new[] { "Excel export", "Excel export" }, shown); // the two that could not be saved
 
             Assert.Equal(new[] { "Filter: 1", "Time,Well-1,sample(5),", "00:01:00,0.123,1.25,", "00:02:00,0.75,1.5,", "",
                                  "Filter: 2", "Time,Well-1,sample(5),", "00:01:00,0.2,2.5,", "00:02:00,0.3,3.5,", "" },
@@ -91,6 +99,7 @@ namespace Peltalia.Tests
             Assert.Equal(new[] { "D,0,Well-1", "D,1", "D,4,sample" }, new[] { bsm[0], bsm[1], bsm[4] });
             Assert.Matches(@"^A,1,0,-1,[\d.]+,0$", bsm[200]);
             Assert.Matches(@"^A,1,0,0,[\d.]+,0\.123$", bsm[201]);
+            Assert.Equal(r.ProtocolStartTime.AddSeconds(60), DateTime.FromOADate(double.Parse(bsm[201].Split(',')[4], CultureInfo.InvariantCulture)), TimeSpan.FromSeconds(1));
             Assert.Matches(@"^A,1,0,1,[\d.]+,0$", bsm[202]);
             Assert.Matches(@"^A,2,1,4,[\d.]+,3\.5$", bsm[200 + 3 * 201 + 5]);
             Assert.EndsWith(" (00 00:02:00) : Measurement Completed", bsm.Last());
@@ -155,6 +164,8 @@ namespace Peltalia.Tests
                     form.btnSaveProto_Click(null, EventArgs.Empty); // nothing changed: the same file
                     Assert.Equal(saved, File.ReadAllText(form.CurrentProtocol.FilePath));
                 }
+                typeof(FormMain).GetMethod("BtnEditProto_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.True(((NumericUpDown)typeof(FormMain).GetField("nUDTemp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Enabled);
             }
             Assert.Equal("Warning", Assert.Single(shown));
         }
@@ -172,7 +183,8 @@ namespace Peltalia.Tests
             {
                 // As btnSave_Click writes it, beside the protocol and named after it: °C as
                 // hundredths of a kelvin, then seconds (1 d 2 h 3 min).
-                File.WriteAllLines(Path.GetDirectoryName(p.FilePath) + "\\Steps.csv",
+                string csv = Path.GetDirectoryName(p.FilePath) + "\\Steps.csv";
+                File.WriteAllLines(csv,
                                    new[] { form.Value2CentK(37.5m) + ", 93780", form.Value2CentK(4m) + ", 60", "30000", "31000, 60" });
                 form.MultiTempInit();
 
@@ -184,6 +196,29 @@ namespace Peltalia.Tests
                 Assert.False(Find<NumericUpDown>("nUDTemp3").Enabled);
                 Assert.Equal(1, Find<ComboBox>("cbSensorLog").SelectedIndex);
                 Assert.Equal(37.5, Protocol.CentK2Value(form.Value2CentK(37.5m)));
+
+                // A first field that is no number, or a temperature the control does not take, ends the read.
+                File.WriteAllLines(csv, new[] { "abc, 60" });
+                form.MultiTempInit();
+                Assert.Equal(1, Find<NumericUpDown>("numLoops").Value);
+                File.WriteAllLines(csv, new[] { form.Value2CentK(20m) + ", 60", "40000, 60" });
+                form.MultiTempInit();
+                Assert.Equal((1m, 20m), (Find<NumericUpDown>("numLoops").Value, Find<NumericUpDown>("nUDTemp1").Value));
+            }
+        }
+
+        [Fact]
+        public void ResultsPlateDrawsAHiddenWellOfAGroupAbove50()
+        {
+            Protocol p = new Protocol();
+            p.Wells.Add(new WellInfo(1, new WellCategory(51, "Extra", "", 0xFF0000), "x"));
+            using (EmptyPlate plate = new EmptyPlate { FirstWell = 1 })
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(400, 400))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+            {
+                plate.UpdateResultsData(p);
+                plate.ChangeGroup(-51); // as the Results page hides a group
+                plate.paPlate_PaintX(1f, new PaintEventArgs(g, new System.Drawing.Rectangle(0, 0, 400, 400)));
             }
         }
 
