@@ -125,7 +125,7 @@ namespace Peltalia
                         }
 
                         // set the first value in the block to time of the cycle and set the value to 0
-                        bsms[0] = prefix2 + String.Format("-1,{0},0", firstTime2.ToOADate().ToString(nfi));
+                        bsms[0] = prefix2 + String.Format("-1,{0},0", (protocolStartTime + data[cycle].Time).ToOADate().ToString(nfi));
 
 
                         for (int i = 0; i < 201; i++)

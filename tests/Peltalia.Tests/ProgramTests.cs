@@ -99,7 +99,9 @@ namespace Peltalia.Tests
             Assert.Equal(new[] { "D,0,Well-1", "D,1", "D,4,sample" }, new[] { bsm[0], bsm[1], bsm[4] });
             Assert.Matches(@"^A,1,0,-1,[\d.]+,0$", bsm[200]);
             Assert.Matches(@"^A,1,0,0,[\d.]+,0\.123$", bsm[201]);
-            Assert.Equal(r.ProtocolStartTime.AddSeconds(60), DateTime.FromOADate(double.Parse(bsm[201].Split(',')[4], CultureInfo.InvariantCulture)), TimeSpan.FromSeconds(1));
+            DateTime At(string line) => DateTime.FromOADate(double.Parse(line.Split(',')[4], CultureInfo.InvariantCulture));
+            Assert.Equal(r.ProtocolStartTime.AddSeconds(60), At(bsm[201]), TimeSpan.FromSeconds(1)); // cycle 0, well 1
+            Assert.Equal(r.ProtocolStartTime.AddSeconds(120), At(bsm[200 + 201]), TimeSpan.FromSeconds(1)); // cycle 1's line
             Assert.Matches(@"^A,1,0,1,[\d.]+,0$", bsm[202]);
             Assert.Matches(@"^A,2,1,4,[\d.]+,3\.5$", bsm[200 + 3 * 201 + 5]);
             Assert.EndsWith(" (00 00:02:00) : Measurement Completed", bsm.Last());
