@@ -153,7 +153,7 @@ namespace Peltalia.Tests
         }
 
         [Fact]
-        public async Task Job1_AddedInstrumentIsReadyWithItsDataAndSaved()
+        public async Task AddedInstrumentIsReadyWithItsDataAndSaved()
         {
             IHwDevice dev = await ReadyDevice();
 
@@ -166,7 +166,7 @@ namespace Peltalia.Tests
         }
 
         [Fact]
-        public async Task Job2_UploadedProtocolIsLocalThenNewThenLocalAgain()
+        public async Task UploadedProtocolIsLocalThenNewThenLocalAgain()
         {
             IHwDevice dev = await ReadyDevice();
             Protocol p = await UploadedProtocol(dev, 1);
@@ -182,7 +182,7 @@ namespace Peltalia.Tests
         }
 
         [Fact]
-        public async Task Job3_RunShowsExecutingWithGrowingLiveResultsAndEndsReady()
+        public async Task RunShowsExecutingWithGrowingLiveResultsAndEndsReady()
         {
             IHwDevice dev = await ReadyDevice();
             Protocol p = await UploadedProtocol(dev, 6);
@@ -209,7 +209,7 @@ namespace Peltalia.Tests
         }
 
         [Fact]
-        public async Task Job3_LiveResultsSwitchedOnWhileAFinishedRunIsReportedShowTheNextRun()
+        public async Task LiveResultsSwitchedOnWhileAFinishedRunIsReportedShowTheNextRun()
         {
             IHwDevice dev = await ReadyDevice();
             Protocol p = await UploadedProtocol(dev, 1);
@@ -235,7 +235,7 @@ namespace Peltalia.Tests
         }
 
         [Fact]
-        public async Task Job4_ResultIsNewThenDownloadedThenDeletedOnTheInstrument()
+        public async Task ResultIsNewThenDownloadedThenDeletedOnTheInstrument()
         {
             IHwDevice dev = await ReadyDevice();
             Protocol p = await UploadedProtocol(dev, 1);
@@ -265,7 +265,7 @@ namespace Peltalia.Tests
         }
 
         [Fact]
-        public async Task Job5_DateTimeNameConfigurationAndOpenClose()
+        public async Task DateTimeNameConfigurationAndOpenClose()
         {
             IHwDevice dev = await ReadyDevice();
             Assert.True(await dev.PutDateTime());
@@ -283,7 +283,7 @@ namespace Peltalia.Tests
         }
 
         [Fact]
-        public async Task Job5_TempRunnerFollowsStepsStopEndsItFirmwareUpdateCompletes()
+        public async Task TempRunnerFollowsStepsStopEndsItFirmwareUpdateCompletes()
         {
             IHwDevice dev = await ReadyDevice();
             Protocol p = await UploadedProtocol(dev, 1);
@@ -307,7 +307,7 @@ namespace Peltalia.Tests
         }
 
         [Fact]
-        public async Task Job6_OtherInstrumentAtTheSameAddressReplacesTheDevice()
+        public async Task OtherInstrumentAtTheSameAddressReplacesTheDevice()
         {
             string address = InstrumentFixture.FreeAddress();
             Process first = mStub.Start(address, "SN-FIRST", "First");
@@ -331,7 +331,7 @@ namespace Peltalia.Tests
         /// drawn, and Start warns from the status it has just read, not from the poll before.
         /// </summary>
         [Fact]
-        public async Task Job7_MainWindowDownloadsDeletesAndStartsOnTheActiveOfTwoInstruments()
+        public async Task MainWindowDownloadsDeletesAndStartsOnTheActiveOfTwoInstruments()
         {
             IHwDevice dev = await ReadyDevice();
             Protocol shortRun = await UploadedProtocol(dev, 1), longRun = await UploadedProtocol(dev, 600);
