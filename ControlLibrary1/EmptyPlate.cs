@@ -54,7 +54,7 @@ namespace ControlLibrary1
                 RowDist = mDPIScaleFactor * 39.5f;
                 WellSize = (int)(mDPIScaleFactor * 30);
                 SecondColY = (int)(mDPIScaleFactor * 48);
-                A6 = (int)(mDPIScaleFactor * 6);
+                LabelOffset = (int)(mDPIScaleFactor * 6);
             }
         }
 
@@ -65,7 +65,7 @@ namespace ControlLibrary1
         float RowDist = 39.5f;
         int WellSize = 30;
         int SecondColY = 48;
-        int A6 = 6;
+        int LabelOffset = 6;
         private ObservableCollection<WellInfo> wells;
         /// <summary>
         /// This is the design grid, indexed [column, row] with both in 0..9. The well number within
@@ -150,14 +150,14 @@ namespace ControlLibrary1
                     Well++;
                     int xoffset;
                     // Well has already been incremented here, so wells 1..9 get offset 10 and
-                    // wells from 10 on use A6.
+                    // wells from 10 on use LabelOffset.
                     if (Well < 10)
                         xoffset = 10;
                     else
-                        xoffset = A6;
+                        xoffset = LabelOffset;
                     xoffset = (int)(DPIScaleFactor * xoffset);
 
-                    e.Graphics.DrawString(String.Format("{0}", Well), f, Brushes.Black, x + xoffset, y + A6);
+                    e.Graphics.DrawString(String.Format("{0}", Well), f, Brushes.Black, x + xoffset, y + LabelOffset);
                 }
 
                 Well += 10;
@@ -166,7 +166,7 @@ namespace ControlLibrary1
 
 
             Well = 10;
-            int xoffsetWell = A6;
+            int xoffsetWell = LabelOffset;
 
             for (int Col = 1; Col < 11; Col += 2) {
 
@@ -195,7 +195,7 @@ namespace ControlLibrary1
                     if (Well == 100)
                         xoffsetWell = (int)(DPIScaleFactor * 3);
 
-                    e.Graphics.DrawString(String.Format("{0}", Well), f, Brushes.Black, x + xoffsetWell, y + A6);
+                    e.Graphics.DrawString(String.Format("{0}", Well), f, Brushes.Black, x + xoffsetWell, y + LabelOffset);
                 }
 
                 Well += 10;
