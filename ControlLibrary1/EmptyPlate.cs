@@ -514,18 +514,18 @@ namespace ControlLibrary1
         }
 
         /// <summary>
-        /// number is 1-based within the plate. The outer index is the column despite its name, so
-        /// well 24 reaches [2, 3]. Passing 0 wraps to uint.MaxValue and matches nothing. This
+        /// number is 1-based within the plate. The outer index is the column, so well 24 reaches
+        /// [2, 3]. Passing 0 wraps to uint.MaxValue and matches nothing. This
         /// method only unhides a well and does not repaint.
         /// </summary>
         public void SelectOne(uint number) {
             number--;
             uint N = 0;
-            for (uint Row = 0; Row < 10; Row++) {
-                for (uint Col = 0; Col < 10; Col++) {
+            for (uint Col = 0; Col < 10; Col++) {
+                for (uint Row = 0; Row < 10; Row++) {
                     if (N++ == number) {
-                        if (selectedX[Row, Col] < 0)
-                            selectedX[Row, Col] = (short)-selectedX[Row, Col];
+                        if (selectedX[Col, Row] < 0)
+                            selectedX[Col, Row] = (short)-selectedX[Col, Row];
 
                         return;
                     }
@@ -538,19 +538,19 @@ namespace ControlLibrary1
         /// repaint.
         /// </summary>
         public void UnselectAllX() {
-            for (uint Row = 0; Row < 10; Row++) {
-                for (uint Col = 0; Col < 10; Col++) {
-                    if (selectedX[Row, Col] > 0)
-                        selectedX[Row, Col] = (short)-selectedX[Row, Col];
+            for (uint Col = 0; Col < 10; Col++) {
+                for (uint Row = 0; Row < 10; Row++) {
+                    if (selectedX[Col, Row] > 0)
+                        selectedX[Col, Row] = (short)-selectedX[Col, Row];
                 }
             }
         }
 
         public void SelectAllX() {
-            for (uint Row = 0; Row < 10; Row++) {
-                for (uint Col = 0; Col < 10; Col++) {
-                    if (selectedX[Row, Col] < 0)
-                        selectedX[Row, Col] = (short)-selectedX[Row, Col];
+            for (uint Col = 0; Col < 10; Col++) {
+                for (uint Row = 0; Row < 10; Row++) {
+                    if (selectedX[Col, Row] < 0)
+                        selectedX[Col, Row] = (short)-selectedX[Col, Row];
                 }
             }
         }
@@ -560,20 +560,20 @@ namespace ControlLibrary1
         /// nonzero well has a positive magnitude.
         /// </summary>
         public void ChangeGroup(short G) {
-            for (uint Row = 0; Row < 10; Row++) {
-                for (uint Col = 0; Col < 10; Col++) {
-                    if (selectedX[Row, Col] != 0) {
-                        short value = selectedX[Row, Col];
+            for (uint Col = 0; Col < 10; Col++) {
+                for (uint Row = 0; Row < 10; Row++) {
+                    if (selectedX[Col, Row] != 0) {
+                        short value = selectedX[Col, Row];
                         short gr = Math.Abs(value);
                         if (gr == Math.Abs(G)) //Проверка, что группы соответствуют переданному значению
                         {
                             if (value < 0) //Если уже группа скрытая, то
                             {
                                 if (G >= 0) //и она меняется
-                                    selectedX[Row, Col] = gr; //то отображаем
+                                    selectedX[Col, Row] = gr; //то отображаем
                             }
                             else if (G <= 0)
-                                selectedX[Row, Col] = (short)-gr; //иначе скрываем
+                                selectedX[Col, Row] = (short)-gr; //иначе скрываем
                         }
                     }
                 }
