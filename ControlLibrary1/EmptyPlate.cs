@@ -383,9 +383,9 @@ namespace ControlLibrary1
             selected[8, row] = V;
 
             int Width = (int)(10 * ColDist);
-            int Y = (int)FirstColY + (int)(row * RowDist);
+            int Y = FirstColY + (int)(row * RowDist);
 
-            var rect = new Rectangle((int)FirstColX, Y, Width, WellSize);
+            var rect = new Rectangle(FirstColX, Y, Width, WellSize);
 
             paPlate.Invalidate(rect);
             mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
@@ -406,9 +406,9 @@ namespace ControlLibrary1
             selected[9, row] = V;
 
             int Width = (int)(10 * ColDist);
-            int Y = (int)SecondColY + (int)(row * RowDist);
+            int Y = SecondColY + (int)(row * RowDist);
 
-            var rect = new Rectangle((int)FirstColX, Y, Width, WellSize);
+            var rect = new Rectangle(FirstColX, Y, Width, WellSize);
 
             paPlate.Invalidate(rect);
             mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.COLOR_DISPLAY, ApplicationEventArgs.EventType.WellChangedOnEmptyplate, null));
@@ -696,7 +696,7 @@ namespace ControlLibrary1
                     }
                 }
                 if (found && selected[Col - 1, Row - 1] != 0)
-                    mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.DESIGN_DISPLAY, ApplicationEventArgs.EventType.WellDoubleClickedOnEmptyplate, (object)Number));
+                    mMsgMediator.Send(new ApplicationEventArgs(ApplicationEventArgs.EventSrc.DESIGN_DISPLAY, ApplicationEventArgs.EventType.WellDoubleClickedOnEmptyplate, Number));
                 return;
             }
             // left button mode
