@@ -213,8 +213,7 @@ namespace ControlLibrary1
             Pen pen = new Pen(Color.Black, 3);
             Pen penNotActive = new Pen(Color.DarkGray, 1);
 
-            float fz = 8;
-            Font f = new Font(Font.FontFamily, fz, FontStyle.Bold);
+            Font f = new Font(Font.FontFamily, 8, FontStyle.Bold);
             int Well = 0;
             float xoffset;
 
