@@ -49,22 +49,22 @@ namespace ControlLibrary1
             set {
                 mDPIScaleFactor = value;
                 FirstColX = (int)(mDPIScaleFactor * 24);
-                ColDist = mDPIScaleFactor * 33.555f;
+                ColDist = mDPIScaleFactor * BaseColDist;
                 FirstColY = (int)(mDPIScaleFactor * 30);
-                RowDist = mDPIScaleFactor * 39.5f;
+                RowDist = mDPIScaleFactor * BaseRowDist;
                 WellSize = (int)(mDPIScaleFactor * 30);
-                SecondColY = (int)(mDPIScaleFactor * 48);
+                SecondColY = (int)(mDPIScaleFactor * BaseSecondColY);
                 LabelOffset = (int)(mDPIScaleFactor * 6);
             }
         }
 
         int FirstColX = 24;
-        float ColDist = 33.555f;
+        float ColDist = BaseColDist;
 
         int FirstColY = 30;
-        float RowDist = 39.5f;
+        float RowDist = BaseRowDist;
         int WellSize = 30;
-        int SecondColY = 48;
+        int SecondColY = BaseSecondColY;
         int LabelOffset = 6;
         private ObservableCollection<WellInfo> wells;
         /// <summary>
