@@ -10,7 +10,7 @@ using Xunit;
 namespace Peltalia.Tests
 {
     /// <summary>
-    /// The library's jobs, each through Factory as the program joins the managers.
+    /// Tests of the library, each through Factory as the program joins the managers.
     /// </summary>
     public class DeviceLibTests
     {

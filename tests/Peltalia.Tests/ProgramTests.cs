@@ -16,7 +16,7 @@ using Xunit;
 namespace Peltalia.Tests
 {
     /// <summary>
-    /// Jobs of Peltalia's own forms that run without a user (.ci/test gives them an Xvfb display).
+    /// Tests of Peltalia's own forms that run without a user (.ci/test gives them an Xvfb display).
     /// </summary>
     public class ProgramTests
     {
