@@ -96,7 +96,7 @@ namespace DeviceLib
                 mParser = newparser;
                 retVal = true;
             }
-            catch (Exception ex) { }
+            catch (Exception) { }
 
             return retVal;
         }
