@@ -849,7 +849,7 @@ namespace DeviceLib
             {
                 get
                 {
-                    return (uint)DataLength - (uint)DataIndex.PROTOCOL;
+                    return DataLength - (uint)DataIndex.PROTOCOL;
                 }
             }
 
