@@ -1526,8 +1526,7 @@ namespace DeviceLib
                     this.Text = System.Text.Encoding.UTF8.GetString(mData, (int)index, (int)TextBlockLength);
                 }
 
-                var fc = ParseFilterConfiguration(this.Text);
-                this.FilterConfiguration = fc;
+                this.FilterConfiguration = ParseFilterConfiguration(this.Text);
             }
 
             // compatible with older results without filter info
@@ -1536,7 +1535,6 @@ namespace DeviceLib
             {
                 var fol = new List<FilterObject>();
 
-                Factory.GetInstance();
                 var dm = Factory.GetInstance().GetDeviceManager();
                 if (dm.ActiveDevice != null && dm.ActiveDevice.Filters.Count > 0)
                 { 
