@@ -961,7 +961,7 @@ namespace DeviceLib
                     {
                         return 0;
                     }
-                    return (this.DataLength - (uint)DataIndex.RESULTS) / 6;
+                    return (this.DataLength - (uint)DataIndex.RESULTS) / MeasurementItem.MEASUREMENT_PACKET_SIZE;
                 }
             }
 
@@ -982,7 +982,7 @@ namespace DeviceLib
                         UInt16 well = BitConverter.ToUInt16(mData, (int)index + 0);
                         UInt32 value = BitConverter.ToUInt32(mData, (int)index + 2);
                         result.Add(new MeasurementItem(well, value));
-                        index += 6;
+                        index += MeasurementItem.MEASUREMENT_PACKET_SIZE;
                     }
 
                     return result;
