@@ -461,8 +461,8 @@ namespace DeviceLib
         /// </summary>
         public List<DataPoint> GetWellData(uint filter, uint well)
         {
-            int filterId = (int)filter - 1;
-            return mDataTable[filterId].GetWellData(well);
+            int filterIndex = (int)filter - 1;
+            return mDataTable[filterIndex].GetWellData(well);
         }
 
         public List<LogEntry> GetLogMessages()
@@ -519,14 +519,14 @@ namespace DeviceLib
 
         public List<LogEntry> GetWarningMessages()
         {
-            List<LogEntry> errorMessages = new List<LogEntry>();
+            List<LogEntry> warningMessages = new List<LogEntry>();
 
             foreach (WarningBlock tlb in mWarningBlocks)
             {
-                errorMessages.Add(new LogEntry(tlb.Time, tlb.Text));
+                warningMessages.Add(new LogEntry(tlb.Time, tlb.Text));
             }
 
-            return errorMessages;
+            return warningMessages;
         }
 
         public string GetWellmapData()
