@@ -476,20 +476,20 @@ namespace DeviceLib
 
         public SettingsManager.Settings ReadSettingsFromFile()
         {
-            SettingsManager.Settings db = null;
+            SettingsManager.Settings settings = null;
             try
             {
                 XmlSerializer ser = new XmlSerializer(typeof(SettingsManager.Settings));
                 using (FileStream fs = new FileStream(GetSettingsFilePath(), FileMode.Open))
                 {
-                    db = (SettingsManager.Settings)ser.Deserialize(fs);
+                    settings = (SettingsManager.Settings)ser.Deserialize(fs);
                 }
             }
             catch (Exception) { }
-            return db;
+            return settings;
         }
 
-        public bool WriteSettingsToFile(SettingsManager.Settings db)
+        public bool WriteSettingsToFile(SettingsManager.Settings settings)
         {
             bool writeComplete = false;
             try
@@ -499,7 +499,7 @@ namespace DeviceLib
                 // failed write can leave it incomplete.
                 using (StreamWriter sw = new StreamWriter(GetSettingsFilePath()))
                 {
-                    ser.Serialize(sw, db);
+                    ser.Serialize(sw, settings);
                 }
                 writeComplete = true;
             }
