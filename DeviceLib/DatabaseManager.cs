@@ -365,11 +365,11 @@ namespace DeviceLib
             {
                 DateTime lastwrite = System.IO.File.GetLastWriteTime(path);
                 string checksum = FileManager.GetMyChecksum(path);
-                Result p = mFileManager.OpenResultFile(path);
+                Result r = mFileManager.OpenResultFile(path);
                 // The result UUID is stored as text; the protocol UUID comes from the protocol
                 // embedded in the result.
-                rfile = new Database.DBResultFile(p.UUID.ToString(), path, checksum, lastwrite, p.ProtocolStartTime,
-                    p.DeviceSerialNumber, p.Name, p.UsedProtocol.UUID);
+                rfile = new Database.DBResultFile(r.UUID.ToString(), path, checksum, lastwrite, r.ProtocolStartTime,
+                    r.DeviceSerialNumber, r.Name, r.UsedProtocol.UUID);
             }
             return rfile;
         }
