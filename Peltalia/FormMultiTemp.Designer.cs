@@ -15,7 +15,7 @@ namespace Peltalia
 
         private void InitializeComponent()
         {
-            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.tbFileName = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.numLoops = new System.Windows.Forms.NumericUpDown();
             this.label1 = new System.Windows.Forms.Label();
@@ -70,13 +70,13 @@ namespace Peltalia
             ((System.ComponentModel.ISupportInitialize)(this.nUDTemp1)).BeginInit();
             this.SuspendLayout();
             // 
-            // textBox1
+            // tbFileName
             // 
-            this.textBox1.Location = new System.Drawing.Point(405, 53);
-            this.textBox1.Name = "textBox1";
-            this.textBox1.ReadOnly = true;
-            this.textBox1.Size = new System.Drawing.Size(220, 20);
-            this.textBox1.TabIndex = 33;
+            this.tbFileName.Location = new System.Drawing.Point(405, 53);
+            this.tbFileName.Name = "tbFileName";
+            this.tbFileName.ReadOnly = true;
+            this.tbFileName.Size = new System.Drawing.Size(220, 20);
+            this.tbFileName.TabIndex = 33;
             // 
             // label2
             // 
@@ -552,7 +552,7 @@ namespace Peltalia
             this.Controls.Add(this.label3);
             this.Controls.Add(this.label17);
             this.Controls.Add(this.dhM_ctrl11);
-            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.tbFileName);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.numLoops);
             this.Controls.Add(this.label1);
@@ -575,7 +575,7 @@ namespace Peltalia
             this.PerformLayout();
         }
 
-        private System.Windows.Forms.TextBox textBox1;
+        private System.Windows.Forms.TextBox tbFileName;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.NumericUpDown numLoops;
         private System.Windows.Forms.Label label1;

@@ -21,7 +21,7 @@ namespace Peltalia
             this.aProtocol = DeviceLib.Factory.GetInstance().GetProtocolManager().ActiveProtocol;
             if (aProtocol == null)
                 return;
-            this.textBox1.Text = aProtocol.Name + ".csv";
+            this.tbFileName.Text = aProtocol.Name + ".csv";
             // fpath always ends in a backslash because file names are appended to it directly.
             this.fpath = Path.GetDirectoryName(aProtocol.FilePath) + "\\";
             ReadFileData();
@@ -57,13 +57,13 @@ namespace Peltalia
         private void btnSave_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.FileName = textBox1.Text;
+            saveFileDialog1.FileName = tbFileName.Text;
             saveFileDialog1.DefaultExt = ".csv";
             saveFileDialog1.Filter = "My temp files (*.csv)|*.csv|All files (*.*)|*.*";
             saveFileDialog1.InitialDirectory = this.fpath;
             if (DialogResult.OK != saveFileDialog1.ShowDialog())
                 return;
-            this.textBox1.Text = Path.GetFileName(saveFileDialog1.FileName);
+            this.tbFileName.Text = Path.GetFileName(saveFileDialog1.FileName);
             this.fpath = Path.GetDirectoryName(saveFileDialog1.FileName) + "\\";
             using (var writer = new StreamWriter(saveFileDialog1.FileName))
             {
@@ -224,11 +224,11 @@ namespace Peltalia
         private void ReadFileData()
         {
             ResetState();
-            if (!File.Exists(fpath + textBox1.Text))
+            if (!File.Exists(fpath + tbFileName.Text))
                 return;
             // ReadData increments numItems for each row it fills, so it is cleared before reading.
             numItems = 0;
-            using (var reader = new StreamReader(fpath + textBox1.Text))
+            using (var reader = new StreamReader(fpath + tbFileName.Text))
             {
                 // Fills rows in order and stops at the first missing or malformed line, so at most
                 // ten lines are read.
@@ -272,13 +272,13 @@ namespace Peltalia
         private void btnOpen_Click(object sender, EventArgs e)
         {
             OpenFileDialog openFileDialog1 = new OpenFileDialog();
-            openFileDialog1.FileName = textBox1.Text;
+            openFileDialog1.FileName = tbFileName.Text;
             openFileDialog1.DefaultExt = ".csv";
             openFileDialog1.Filter = "My temp files (*.csv)|*.csv|All files (*.*)|*.*";
             openFileDialog1.InitialDirectory = this.fpath;
             if (DialogResult.OK != openFileDialog1.ShowDialog())
                 return;
-            this.textBox1.Text = Path.GetFileName(openFileDialog1.FileName);
+            this.tbFileName.Text = Path.GetFileName(openFileDialog1.FileName);
             this.fpath = Path.GetDirectoryName(openFileDialog1.FileName) + "\\";
             ReadFileData();
         }
@@ -292,7 +292,7 @@ namespace Peltalia
         {
             if (this.aProtocol == null)
                 return;
-            string csvPath = this.fpath + this.textBox1.Text;
+            string csvPath = this.fpath + this.tbFileName.Text;
             if (!File.Exists(csvPath))
             {
                 if (MessageBox.Show("The schedule must be saved at first. Save now?", "Run multi-temp",
@@ -301,7 +301,7 @@ namespace Peltalia
                 this.btnSave_Click(sender, e);
                 // The save dialog may have been cancelled or may have chosen another name, so the
                 // path is rebuilt and checked again.
-                csvPath = this.fpath + this.textBox1.Text;
+                csvPath = this.fpath + this.tbFileName.Text;
                 if (!File.Exists(csvPath))
                     return;
             }
