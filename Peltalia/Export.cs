@@ -53,8 +53,7 @@ namespace Peltalia
                         writer.Write(data[i].Time.ToString() + ",");                        
                         foreach (WellInfo well in r.UsedProtocol.Wells)
                         {                        
-                            string ss = Math.Round( r.GetWellData(filter, well.Number)[i].Value,3).ToString(nfi);
-                            writer.Write(ss + ",");
+                            writer.Write(Math.Round( r.GetWellData(filter, well.Number)[i].Value,3).ToString(nfi) + ",");
                         }
                         writer.WriteLine("");
                     }
@@ -99,8 +98,7 @@ namespace Peltalia
                     String prefix1 = String.Format("A,{0},", filterId);
 
                     List<ResultFileParser.DataPoint> data = r.GetWellData(filterId, r.UsedProtocol.Wells[0].Number);
-                    TimeSpan firstTime = data[0].Time;                                        
-                    DateTime firstTime2 = protocolStartTime + firstTime;
+                    DateTime firstTime = protocolStartTime + data[0].Time;
                     DateTime datatime;
                     for (int cycle = 0; cycle < data.Count; cycle++)
                     {
@@ -112,7 +110,7 @@ namespace Peltalia
                             bsms[i] = "";
                         }
 
-                        datatime = firstTime2;
+                        datatime = firstTime;
                         foreach (WellInfo well in r.UsedProtocol.Wells)
                         {
                             List<ResultFileParser.DataPoint> wellData = r.GetWellData(filterId, well.Number);

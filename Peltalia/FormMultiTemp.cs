@@ -48,10 +48,9 @@ namespace Peltalia
             // Seconds are always 0, so the saved duration is a whole number of minutes. For
             // example, 1 d 2 h 3 min is 93780 s.
             var ts1 = new TimeSpan((int)time.nudDays.Value, (int)time.nudHours.Value, (int)time.nudMinute.Value, 0);
-            UInt32 temp1 = Value2CentK(temp);
             // Each line is "centikelvin, seconds", for example "29815, 93780". Readers split on
             // the comma, and btnStart trims the second field.
-            writer.WriteLine($"{temp1}, {ts1.TotalSeconds}");
+            writer.WriteLine($"{Value2CentK(temp)}, {ts1.TotalSeconds}");
         }
 
         private void btnSave_Click(object sender, EventArgs e)
