@@ -115,11 +115,11 @@ namespace Peltalia
                         {
                             List<ResultFileParser.DataPoint> wellData = r.GetWellData(filterId, well.Number);
                             datatime = protocolStartTime + wellData[cycle].Time;
-                            String sq = Math.Round( wellData[cycle].Value,3).ToString(nfi);
+                            String value = Math.Round( wellData[cycle].Value,3).ToString(nfi);
                             // Well N goes in slot N and carries index N - 1, so well 5 gives
                             // "A,<filter>,<cycle>,4,<OADate>,<value>". ToOADate gives days since
                             // 30 Dec 1899, with the time of day as the fraction (noon adds 0.5).
-                            bsms[well.Number] = prefix2 + String.Format("{0},{1},", well.Number - 1, datatime.ToOADate().ToString(nfi)) + sq;
+                            bsms[well.Number] = prefix2 + String.Format("{0},{1},", well.Number - 1, datatime.ToOADate().ToString(nfi)) + value;
                         }
 
                         // set the first value in the block to time of the cycle and set the value to 0
@@ -147,8 +147,8 @@ namespace Peltalia
                 TimeSpan timespan = r.LastDataStoringTime - r.ProtocolStartTime;
                 // Elapsed time is shown as days then hh:mm:ss. 1 day 2 h 3 min 4 s gives "(01
                 // 02:03:04)".
-                String sss = String.Format(" ({0:D2} {1:D2}:{2:D2}:{3:D2}) : Measurement Completed", timespan.Days, timespan.Hours, timespan.Minutes, timespan.Seconds);
-                writer.WriteLine("E," + r.LastDataStoringTime.ToString("MM'/'dd'/'yyyy hh':'mm':'ss tt") + sss);
+                String completed = String.Format(" ({0:D2} {1:D2}:{2:D2}:{3:D2}) : Measurement Completed", timespan.Days, timespan.Hours, timespan.Minutes, timespan.Seconds);
+                writer.WriteLine("E," + r.LastDataStoringTime.ToString("MM'/'dd'/'yyyy hh':'mm':'ss tt") + completed);
 
             }
         }
