@@ -36,7 +36,7 @@ namespace Peltalia
 
         private static FormMain Main => FormMain.MainForm;
 
-        private static short GroupOf(WellInfo w) => w.Category != null ? (short)w.Category.Id : (short)1;
+        private static short GroupOf(WellInfo w) => w.Category != null ? (short)w.Category.Id : (short)WellCategory.DEFAULT_CATEGORY_ID;
 
         public void UpdateResultsList()
         {
