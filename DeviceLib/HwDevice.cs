@@ -421,7 +421,7 @@ namespace DeviceLib
             return await mApi.CMD_OpenClose_Async(OpenClose);
         }
 
-        public async Task<bool> UploadFirmawareToDevice(String path)
+        public async Task<bool> UploadFirmwareToDevice(String path)
         {
             return await mApi.SoftwareUpdate_Async(path);
         }

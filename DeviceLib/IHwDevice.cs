@@ -88,7 +88,7 @@ namespace DeviceLib
         /// </summary>
         System.Threading.Tasks.Task<bool> OpenCloseCartridge(string OpenClose);
 
-        System.Threading.Tasks.Task<bool> UploadFirmawareToDevice(string path);
+        System.Threading.Tasks.Task<bool> UploadFirmwareToDevice(string path);
 
         DevUpgradeStatus UpgradeStatus { get; }
 

@@ -301,7 +301,7 @@ namespace Peltalia.Tests
             string firmware = Path.GetTempFileName();
             File.WriteAllBytes(firmware, new byte[] { 1, 2, 3 });
             string oldVersion = dev.SwVersion;
-            Assert.True(await dev.UploadFirmawareToDevice(firmware));
+            Assert.True(await dev.UploadFirmwareToDevice(firmware));
             Assert.True(await dev.StartSwUpdate());
             Assert.True(await Poll(dev, () => dev.UpgradeStatus?.Progress == 100 && dev.SwVersion != oldVersion));
         }
