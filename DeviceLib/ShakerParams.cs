@@ -50,22 +50,22 @@ namespace DeviceLib
         /// <summary>
         /// The fourth argument fills level 3 of every type row.
         /// </summary>
-        public static void SetSHAKE_AMP_TABLE(uint low, uint med, uint hi, uint hell)
+        public static void SetSHAKE_AMP_TABLE(uint low, uint med, uint hi, uint max)
         {
             SHAKE_AMPLITUDE_TABLE[0, 0] = low;
             SHAKE_AMPLITUDE_TABLE[0, 1] = med;
             SHAKE_AMPLITUDE_TABLE[0, 2] = hi;
-            SHAKE_AMPLITUDE_TABLE[0, 3] = hell;
+            SHAKE_AMPLITUDE_TABLE[0, 3] = max;
 
             SHAKE_AMPLITUDE_TABLE[1, 0] = low;
             SHAKE_AMPLITUDE_TABLE[1, 1] = med;
             SHAKE_AMPLITUDE_TABLE[1, 2] = hi;
-            SHAKE_AMPLITUDE_TABLE[1, 3] = hell;
+            SHAKE_AMPLITUDE_TABLE[1, 3] = max;
 
             SHAKE_AMPLITUDE_TABLE[2, 0] = low;
             SHAKE_AMPLITUDE_TABLE[2, 1] = med;
             SHAKE_AMPLITUDE_TABLE[2, 2] = hi;
-            SHAKE_AMPLITUDE_TABLE[2, 3] = hell;
+            SHAKE_AMPLITUDE_TABLE[2, 3] = max;
         }
 
         /// <summary>
