@@ -68,8 +68,7 @@ namespace DeviceLib
                         (HavannaRestAPI.ProtocolStatus)active.status);
                     if (LiveResultsEnabled)
                     {
-                        DateTime now = DateTime.Now;
-                        TimeSpan sinceUpdate = now.Subtract(mLastResultUpdate);
+                        TimeSpan sinceUpdate = DateTime.Now.Subtract(mLastResultUpdate);
                         // The first download happens at once when no result is held. After that a
                         // download happens only after more than LiveUpdateWait minutes, e.g. with
                         // 5, on the first poll after five minutes have passed.
@@ -102,8 +101,7 @@ namespace DeviceLib
                     Active = false;
                     if (ActiveResult == null)
                     {
-                        Result res = await mDevice.GetResult(finished);
-                        ActiveResult = res;
+                        ActiveResult = await mDevice.GetResult(finished);
                     }
                     LiveResultsEnabled = live;
                 }

@@ -205,9 +205,7 @@ namespace DeviceLib
 
                 await UpdateStatus(status);
 
-                HavannaRestAPI.DevStatistics stat = await mApi.GetStatistics_Async();
-
-                UpdateStatistics(stat);
+                UpdateStatistics(await mApi.GetStatistics_Async());
 
                 ConnectionStatus = ConnectionStatusEnum.Available;
 
@@ -548,9 +546,7 @@ namespace DeviceLib
             // Uptime is in seconds. For example, 90061 gives 1 day, 1 hour, 1 minute and 1 second.
             TimeSpan UpTime = TimeSpan.FromSeconds((double)stat.Uptime);
 
-            DevStatistics NewDevStatistics = new DevStatistics((UInt32)stat.LampFlashes, (UInt32)stat.MotorFilterSteps, (UInt32)stat.MotorXSteps, (UInt32)stat.MotorYSteps, UpTime);
-
-            Statistics = NewDevStatistics;
+            Statistics = new DevStatistics((UInt32)stat.LampFlashes, (UInt32)stat.MotorFilterSteps, (UInt32)stat.MotorXSteps, (UInt32)stat.MotorYSteps, UpTime);
         }
 
 
@@ -570,8 +566,7 @@ namespace DeviceLib
             mSerialNumber = status.info.serialnumber;
             mSwVersion = status.info.swversion;
 
-            var executionInfo = status.active;
-            await mExeStatus.UpdateStatus(executionInfo);
+            await mExeStatus.UpdateStatus(status.active);
             mExecutionActive = mExeStatus.Active;
 
             if (mExecutionActive)
