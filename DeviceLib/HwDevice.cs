@@ -830,8 +830,6 @@ namespace DeviceLib
 
             var ProtList = mProtocolManager.Protocols;
 
-            int newItem = list.Count;
-
             foreach (HavannaRestAPI.DevProtocolInfoTable.DevProtocolInfo item in list)
             {
                 int stateProt = 0;
@@ -854,8 +852,6 @@ namespace DeviceLib
                     }
                 }
                 NewProtocolsTable.Rows.Add(stateProt, item.name, item.lastmodified, item.id);
-                if (stateProt > 0)
-                    newItem++;
             }
 
             NewProtocolsTable.AcceptChanges();
