@@ -534,7 +534,7 @@ namespace Peltalia
 			ListAllDevices(-1);
 		}
 
-		public string GetConigPath()
+		public string GetConfigPath()
 		{
 			string configFileName = "config.ini";
 			SaveFileDialog dlg = new SaveFileDialog();

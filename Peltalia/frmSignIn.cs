@@ -58,7 +58,7 @@ namespace Peltalia
                 MessageBox.Show("The instrument did not send its configuration.", "Work mode");
                 return;
             }
-            string path = FormMain.MainForm.GetConigPath();
+            string path = FormMain.MainForm.GetConfigPath();
             if (path != "")
                 File.WriteAllLines(path, list.Select(kv => kv.Key + "=" + kv.Value));
         }
