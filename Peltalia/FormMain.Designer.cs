@@ -128,7 +128,7 @@ namespace Peltalia
             this.cbxProtocols = Put(new ComboBox(), this.paProtocolButtons, 65, 8, 330, 24);
             this.cbxProtocols.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cbxProtocols.SelectedIndexChanged += this.cbxProtocols_SelectedIndexChanged;
-            this.label1 = Put(new Label(), this.paProtocolButtons, 400, 12, 30, 20, "0");
+            this.laProtocolCount = Put(new Label(), this.paProtocolButtons, 400, 12, 30, 20, "0");
             this.btnSortProts = Put(new Button(), this.paProtocolButtons, 435, 7, 60, 26, "Sort", this.BtnSortProts_Click);
             this.btnSendToDevice = Put(new Button(), this.paProtocolButtons, 505, 7, 110, 26, "Send to device", this.btnSendToDevice_Click);
             this.btnStart = Put(new Button(), this.paProtocolButtons, 620, 7, 70, 26, "Start", this.btnStart_Click);
@@ -298,13 +298,13 @@ namespace Peltalia
             this.chklbDevices.ItemCheck += this.chklbDevices_ItemCheck;
             this.btnDelete = Put(new Button(), this.tabDEVICES, 10, 615, 100, 28, "Remove", this.btnDelete_Click);
             this.btnGetDevices = Put(new Button(), this.tabDEVICES, 115, 615, 100, 28, "Refresh", this.btnGetDevices_Click);
-            this.button1 = Put(new Button(), this.tabDEVICES, 330, 615, 100, 28, "File transfer", this.button1_Click);
+            this.btnFileTransfer = Put(new Button(), this.tabDEVICES, 330, 615, 100, 28, "File transfer", this.btnFileTransfer_Click);
 
             this.paDevFiles = Put(new Panel(), this.tabDEVICES, 450, 370, 800, 320);
             this.paDevFiles.BorderStyle = BorderStyle.FixedSingle;
-            this.rbShowResults = Put(new RadioButton(), this.paDevFiles, 10, 5, 90, 24, "Results", this.radioButton1_Click);
+            this.rbShowResults = Put(new RadioButton(), this.paDevFiles, 10, 5, 90, 24, "Results", this.rbShowResultsOrProtocols_Click);
             this.rbShowResults.Checked = true;
-            this.rbShowProtocols = Put(new RadioButton(), this.paDevFiles, 105, 5, 90, 24, "Protocols", this.radioButton1_Click);
+            this.rbShowProtocols = Put(new RadioButton(), this.paDevFiles, 105, 5, 90, 24, "Protocols", this.rbShowResultsOrProtocols_Click);
             this.txtBxResultDevice = Put(new TextBox(), this.paDevFiles, 10, 32, 400, 24);
             this.txtBxResultDevice.ReadOnly = true;
             this.lbDevResults = Put(new ListBox(), this.paDevFiles, 10, 60, 400, 250);

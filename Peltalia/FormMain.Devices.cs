@@ -276,7 +276,7 @@ namespace Peltalia
 			SetCheckedState(SelDevices[7], rbDevice8.Checked, 8);
 		}
 
-		private void radioButton1_Click(object sender, EventArgs e)
+		private void rbShowResultsOrProtocols_Click(object sender, EventArgs e)
 		{
 			IHwDevice dev = mDeviceManager.ActiveDevice;
 			if (rbShowProtocols.Checked == true)
@@ -616,7 +616,7 @@ namespace Peltalia
 			frmG.Show();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnFileTransfer_Click(object sender, EventArgs e)
         {
             FormSFTP frm = new FormSFTP();
             frm.ShowDialog();

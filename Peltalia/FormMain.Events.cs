@@ -707,7 +707,7 @@ namespace Peltalia
             mProtocolManager.RefreshList();
             ObservableCollection<ProtocolFileInfo> plist = mProtocolManager.Protocols;
 
-            label1.Text = plist.Count.ToString();
+            laProtocolCount.Text = plist.Count.ToString();
 
             // Combo item i corresponds to plist[i]. Both current references are cleared first so
             // nothing points at a protocol that is no longer listed.

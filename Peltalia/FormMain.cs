@@ -137,7 +137,7 @@ namespace Peltalia {
             this.DeviceTimer.Enabled = this.cbMonitor.Checked;
 
             ObservableCollection<ProtocolFileInfo> protLst = this.mProtocolManager.Protocols;
-            this.label1.Text = protLst.Count.ToString();
+            this.laProtocolCount.Text = protLst.Count.ToString();
             if (protLst.Count > 0) {
                 this.cbxProtocols.Items.Clear();
                 foreach (ProtocolFileInfo p in protLst) {
@@ -570,7 +570,7 @@ namespace Peltalia {
         private CheckBox chkFilter1;
         private ControlLibrary1.DHM_ctrl1 dhMDuration;
         private PictureBox pictureBox4;
-        private Label label1;
+        private Label laProtocolCount;
         private Label label18;
         private Label label17;
         private ControlLibrary1.HMS_ctrl1 dHMS_MeasInt;
@@ -680,7 +680,7 @@ namespace Peltalia {
         public RadioButton rbAlt2;
         public RadioButton rbAlt1;
         public RadioButton rbDefault;
-        private Button button1;
+        private Button btnFileTransfer;
         private Button btnDownloadBad;
         private Label label26;
         private PictureBox pictureBox6;
