@@ -86,9 +86,9 @@ namespace Peltalia
             this.cMenuSort1 = new ContextMenuStrip(this.components);
             this.mnuSortA2Z = new ToolStripMenuItem("Name A-Z", null, this.mnuSortA2Z_Click);
             this.mnuSortZ2A = new ToolStripMenuItem("Name Z-A", null, this.mnuSortZ2A_Click);
-            this.sortDateAscending = new ToolStripMenuItem("Latest first", null, this.sortDateAscendingClick);
-            this.sortDateDescending = new ToolStripMenuItem("Oldest first", null, this.sortDateDescending_Click);
-            this.cMenuSort1.Items.AddRange(new ToolStripItem[] { this.mnuSortA2Z, this.mnuSortZ2A, this.sortDateAscending, this.sortDateDescending });
+            this.mnuSortLatestFirst = new ToolStripMenuItem("Latest first", null, this.mnuSortLatestFirst_Click);
+            this.mnuSortOldestFirst = new ToolStripMenuItem("Oldest first", null, this.mnuSortOldestFirst_Click);
+            this.cMenuSort1.Items.AddRange(new ToolStripItem[] { this.mnuSortA2Z, this.mnuSortZ2A, this.mnuSortLatestFirst, this.mnuSortOldestFirst });
             this.SuspendLayout();
 
             // Pages: the tabs are hidden by the constructor, the top bar buttons switch them.

@@ -1148,7 +1148,7 @@ namespace Peltalia
             }
         }
 
-        private void sortDateAscendingClick(object sender, EventArgs e)
+        private void mnuSortLatestFirst_Click(object sender, EventArgs e)
         {
             if (tabMainControl.SelectedTab == tabRESULTS)
             {
@@ -1159,7 +1159,7 @@ namespace Peltalia
 
         }
 
-        private void sortDateDescending_Click(object sender, EventArgs e)
+        private void mnuSortOldestFirst_Click(object sender, EventArgs e)
         {
             if (tabMainControl.SelectedTab == tabRESULTS)
             {

@@ -628,8 +628,8 @@ namespace Peltalia {
         private PictureBox pictureBox11;
         private RadioButton rbSortDevResDateDesc;
         private RadioButton rbSortDevResNameDesc;
-        private ToolStripMenuItem sortDateAscending;
-        private ToolStripMenuItem sortDateDescending;
+        private ToolStripMenuItem mnuSortLatestFirst;
+        private ToolStripMenuItem mnuSortOldestFirst;
         private RadioButton rbSortState;
         private Panel pVertLine6;
         private Panel pVertLine5;
