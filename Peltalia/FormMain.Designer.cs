@@ -266,7 +266,7 @@ namespace Peltalia
             this.listViewDevices.View = View.Details;
             this.listViewDevices.GridLines = true;
             this.listViewDevices.FullRowSelect = true;
-            this.listViewDevices.ColumnClick += this.listViewCaptions_ColumnClick;
+            this.listViewDevices.ColumnClick += this.listViewDevices_ColumnClick;
             this.columnHeader8 = new ColumnHeader { Text = "", Width = 140 };
             this.listViewDevices.Columns.Add(this.columnHeader8);
             foreach (ColumnHeader column in new[] { this.device1 = new ColumnHeader(), this.device2 = new ColumnHeader(), this.device3 = new ColumnHeader(), this.device4 = new ColumnHeader(),

@@ -45,7 +45,7 @@ namespace Peltalia
 			mDeviceManager.ActiveDevice.UpdateDeviceResults();
         }
 
-        private void listViewCaptions_ColumnClick(object sender, ColumnClickEventArgs e)
+        private void listViewDevices_ColumnClick(object sender, ColumnClickEventArgs e)
 		{
 			// if selected here something other than on a moduls
 			if (e.Column == 0)
