@@ -208,16 +208,16 @@ namespace Peltalia
 
         private void chkFilter1_Click(object sender, EventArgs e)
         {
-            CheckBox FilterList = ((CheckBox)sender);
+            CheckBox filterBox = ((CheckBox)sender);
             // Only a click on a focused checkbox counts, so programmatic Checked changes while
             // loading a protocol do not edit it. Tag is the index into mFilterList.
-            if (!FilterList.Focused)
+            if (!filterBox.Focused)
             {
                 return;
             }
-            int index = Convert.ToInt32(FilterList.Tag);
+            int index = Convert.ToInt32(filterBox.Tag);
             string str = mFilterList[index];
-            if (!FilterList.Checked)
+            if (!filterBox.Checked)
             {
                 CurrentProtocol.RemoveFilter(str);
             }

@@ -406,30 +406,30 @@ namespace Peltalia
             // This variable is reused for several TimeSpans. TimeSpan.Hours is the 0–23 part, not
             // the total hours, so the days are not shown on the h:m:s controls. For example, 1 day
             // 2 hours shows as 2:00:00.
-            TimeSpan shakingRecoveryTime = CurrentProtocol.ShakingRecoveryTime;
-            hms_ShakeStopBefore.nudHours.Value = shakingRecoveryTime.Hours;
-            hms_ShakeStopBefore.nudMinute.Value = shakingRecoveryTime.Minutes;
-            hms_ShakeStopBefore.nudSeconds.Value = shakingRecoveryTime.Seconds;
+            TimeSpan time = CurrentProtocol.ShakingRecoveryTime;
+            hms_ShakeStopBefore.nudHours.Value = time.Hours;
+            hms_ShakeStopBefore.nudMinute.Value = time.Minutes;
+            hms_ShakeStopBefore.nudSeconds.Value = time.Seconds;
             hms_ShakeStopBefore.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.SHAKING_RECOVERY);
             if (CurrentProtocol.ShakingTrigger != Protocol.ShakeTrigger.CONTINUOUS)
             {
-                shakingRecoveryTime = CurrentProtocol.ShakingDuration;
+                time = CurrentProtocol.ShakingDuration;
                 // A zero shake duration becomes 1 minute, and it is written into the protocol as
                 // well as shown.
-                if (shakingRecoveryTime == TimeSpan.Zero)
+                if (time == TimeSpan.Zero)
                 {
                     CurrentProtocol.ShakingDuration = new TimeSpan(0, 1, 0);
-                    shakingRecoveryTime = CurrentProtocol.ShakingDuration;
+                    time = CurrentProtocol.ShakingDuration;
                 }
                 hms_ShakeDuration.Enabled = true;
-                hms_ShakeDuration.nudHours.Value = shakingRecoveryTime.Hours;
-                hms_ShakeDuration.nudMinute.Value = shakingRecoveryTime.Minutes;
-                hms_ShakeDuration.nudSeconds.Value = shakingRecoveryTime.Seconds;
+                hms_ShakeDuration.nudHours.Value = time.Hours;
+                hms_ShakeDuration.nudMinute.Value = time.Minutes;
+                hms_ShakeDuration.nudSeconds.Value = time.Seconds;
                 hms_ShakeDuration.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.SHAKING_DURATION);
-                shakingRecoveryTime = CurrentProtocol.ShakingInterval;
-                hms_ShakeInterval.nudHours.Value = shakingRecoveryTime.Hours;
-                hms_ShakeInterval.nudMinute.Value = shakingRecoveryTime.Minutes;
-                hms_ShakeInterval.nudSeconds.Value = shakingRecoveryTime.Seconds;
+                time = CurrentProtocol.ShakingInterval;
+                hms_ShakeInterval.nudHours.Value = time.Hours;
+                hms_ShakeInterval.nudMinute.Value = time.Minutes;
+                hms_ShakeInterval.nudSeconds.Value = time.Seconds;
                 hms_ShakeInterval.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.SHAKING_INTERVAL);
             }
             else
@@ -448,15 +448,15 @@ namespace Peltalia
             hms_ShakeInterval.Enabled = CurrentProtocol.ShakingTrigger == Protocol.ShakeTrigger.TRIGGER_RECURRING;
             // The duration control shows days, hours and minutes only. The seconds of Duration are
             // not shown.
-            shakingRecoveryTime = CurrentProtocol.Duration;
-            dhMDuration.nudHours.Value = shakingRecoveryTime.Hours;
-            dhMDuration.nudDays.Value = shakingRecoveryTime.Days;
-            dhMDuration.nudMinute.Value = shakingRecoveryTime.Minutes;
+            time = CurrentProtocol.Duration;
+            dhMDuration.nudHours.Value = time.Hours;
+            dhMDuration.nudDays.Value = time.Days;
+            dhMDuration.nudMinute.Value = time.Minutes;
             dhMDuration.SetProtocol(CurrentProtocol);
-            shakingRecoveryTime = CurrentProtocol.MeasurementInterval;
-            dHMS_MeasInt.nudHours.Value = shakingRecoveryTime.Hours;
-            dHMS_MeasInt.nudSeconds.Value = shakingRecoveryTime.Seconds;
-            dHMS_MeasInt.nudMinute.Value = shakingRecoveryTime.Minutes;
+            time = CurrentProtocol.MeasurementInterval;
+            dHMS_MeasInt.nudHours.Value = time.Hours;
+            dHMS_MeasInt.nudSeconds.Value = time.Seconds;
+            dHMS_MeasInt.nudMinute.Value = time.Minutes;
             dHMS_MeasInt.SetProtocol(CurrentProtocol, ApplicationEventArgs.EventType.MEAS_INTERVAL);
             emptyPlate1.UpdateWellData(CurrentProtocol);
             emptyPlate2.UpdateWellData(CurrentProtocol);
