@@ -110,18 +110,18 @@ namespace Peltalia
                                     // e.Data is a 1-based well number and WellNames is 0-based.
                                     // For example, well 1 is WellNames[0] and well 96 is
                                     // WellNames[95].
-                                    int num = (int)e.Data - 1;
-                                    frmNewProtoName.textBox.Text = WellNames[num];
+                                    int wellIndex = (int)e.Data - 1;
+                                    frmNewProtoName.textBox.Text = WellNames[wellIndex];
                                     frmNewProtoName.btnPaste.Visible = true;
                                     frmNewProtoName.btnPaste.Enabled = Clipboard.ContainsText(TextDataFormat.Text);
-                                    // num2 is the well's position in CurrentProtocol.Wells, or -1
-                                    // when the protocol has no such well number.
-                                    int num2 = -1;
+                                    // protocolWellIndex is the well's position in CurrentProtocol.Wells,
+                                    // or -1 when the protocol has no such well number.
+                                    int protocolWellIndex = -1;
                                     for (int i = 0; i < CurrentProtocol.Wells.Count; i++)
                                     {
-                                        if (num + 1 == CurrentProtocol.Wells[i].Number)
+                                        if (wellIndex + 1 == CurrentProtocol.Wells[i].Number)
                                         {
-                                            num2 = i;
+                                            protocolWellIndex = i;
                                             break;
                                         }
                                     }
@@ -134,10 +134,10 @@ namespace Peltalia
                                     }
                                     else if (dialogResult == DialogResult.OK)
                                     {
-                                        WellNames[num] = frmNewProtoName.textBox.Text;
+                                        WellNames[wellIndex] = frmNewProtoName.textBox.Text;
                                         // A name is always stored in WellNames. The protocol is
                                         // marked changed only when the well belongs to it.
-                                        if (num2 > -1)
+                                        if (protocolWellIndex > -1)
                                         {
                                             CanSaveProtocol(protocolChanged: true);
                                             mWellsChanged = true;
@@ -155,8 +155,8 @@ namespace Peltalia
         private void NewDeviceDlg()
         {
             NewDeviceName newDeviceName = new NewDeviceName();
-            string text = "";
-            string text2 = "";
+            string name = "";
+            string serialNumber = "";
             newDeviceName.tbSN.Text = newdev.SerialNumber;
             newDeviceName.tbName.Text = newdev.Name;
             if (newdev.Filters != null)
@@ -169,18 +169,18 @@ namespace Peltalia
             }
             if (newDeviceName.ShowDialog(this) == DialogResult.OK)
             {
-                text = newDeviceName.tbName.Text;
-                text2 = newDeviceName.tbSN.Text;
+                name = newDeviceName.tbName.Text;
+                serialNumber = newDeviceName.tbSN.Text;
                 // An empty name falls back to the serial number, but only when the serial number
                 // is not empty.
-                if (text2 != "" && text == "")
+                if (serialNumber != "" && name == "")
                 {
-                    text = text2;
+                    name = serialNumber;
                 }
             }
-            // The device is saved whatever the dialog returns. On Cancel, text is still empty, so
+            // The device is saved whatever the dialog returns. On Cancel, name is still empty, so
             // the device is saved with an empty name.
-            newdev.Name = text;
+            newdev.Name = name;
             mDatabaseManager.SaveDevice(newdev);
             CopyIQTest();
             // newdev is cleared before the list refresh, so the next StatusChanged message does
@@ -308,18 +308,18 @@ namespace Peltalia
             {
                 CurrentProtocol.BaseTemperature = 25.0;
             }
-            decimal num = (decimal)CurrentProtocol.BaseTemperature;
+            decimal baseTemperature = (decimal)CurrentProtocol.BaseTemperature;
             // NumericUpDown.Value throws when it is outside Minimum..Maximum. The range is
             // therefore widened to 4..86 before the value is assigned.
-            if (num < nUDTemp.Minimum)
+            if (baseTemperature < nUDTemp.Minimum)
             {
                 nUDTemp.Minimum = 4m;
             }
-            if (num > nUDTemp.Maximum)
+            if (baseTemperature > nUDTemp.Maximum)
             {
                 nUDTemp.Maximum = 86m;
             }
-            nUDTemp.Value = num;
+            nUDTemp.Value = baseTemperature;
             CbShaking.Checked = CurrentProtocol.UseShaking;
             if (CbShaking.Checked)
             {
