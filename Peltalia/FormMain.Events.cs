@@ -26,7 +26,6 @@ namespace Peltalia
         public void btnSaveProto_Click(object sender, EventArgs e)
         {
             uint Count = 1;
-            Color currentColor;
             if (mWellsChanged)
             {
                 mWellsChanged = false;
@@ -1102,8 +1101,6 @@ namespace Peltalia
                 if (dev.MyNewProtocolsTable.Rows[ix]["State"].ToString() != "1") return;
 
                 DeviceTimer.Enabled = false;
-
-                string id = dev.MyNewProtocolsTable.Rows[ix]["Id"].ToString();
             }
             else
             {

@@ -31,7 +31,6 @@ namespace Peltalia
             {
                 case ApplicationEventArgs.EventType.ActiveDeviceClosed:
                     {
-                        IHwDevice activeDevice = mDeviceManager.ActiveDevice;
                         DeviceTimer.Enabled = cbMonitor.Checked;
                         break;
                     }
