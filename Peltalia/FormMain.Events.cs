@@ -197,8 +197,7 @@ namespace Peltalia
             // then becomes current. Downloading stays set until btnSendToDevice_Click finishes an
             // upload.
             UpdateProtocolList();
-            ObservableCollection<ProtocolFileInfo> plist = mProtocolManager.Protocols;
-            CurrentProtocolFile = plist[0];
+            CurrentProtocolFile = mProtocolManager.Protocols[0];
             CurrentProtocolFile.Downloading = true;
             mProtocolChanged = false;
             btnCancelEdit_Click(sender, e);
@@ -693,8 +692,7 @@ namespace Peltalia
             // Cancel aborts. The list is refreshed only if the delete succeeds.
             if (MessageBox.Show("Are you sure to delete this protocol?", "Delete", MessageBoxButtons.OKCancel) == DialogResult.Cancel) return;
 
-            string p_uuid = CurrentProtocol.UUID;
-            if (mProtocolManager.DeleteProtocol(p_uuid))
+            if (mProtocolManager.DeleteProtocol(CurrentProtocol.UUID))
             {
                 UpdateProtocolList();
             }
@@ -719,8 +717,7 @@ namespace Peltalia
                 //insert all the protocol presented
                 foreach (ProtocolFileInfo p in plist)
                 {
-                    string temp = ((DBFile)mDatabaseManager.GetProtocol(p.Id)).Filepath;
-                    string filename = Path.GetFileNameWithoutExtension(temp);
+                    string filename = Path.GetFileNameWithoutExtension(mDatabaseManager.GetProtocol(p.Id).Filepath);
                     // The first four characters of the stored file name are dropped for display.
                     // Every protocol file name must therefore be at least four characters long.
                     filename = filename.Remove(0, 4);

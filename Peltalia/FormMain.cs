@@ -141,7 +141,7 @@ namespace Peltalia {
             if (protLst.Count > 0) {
                 this.cbxProtocols.Items.Clear();
                 foreach (ProtocolFileInfo p in protLst) {
-                    string filename = Path.GetFileNameWithoutExtension(((DatabaseManager.Database.DBFile)this.mDatabaseManager.GetProtocol(p.Id)).Filepath);
+                    string filename = Path.GetFileNameWithoutExtension(this.mDatabaseManager.GetProtocol(p.Id).Filepath);
                     string newName = filename.Remove(0, 4);
                     _ = this.cbxProtocols.Items.Add(string.Format("{0} ({1})", newName, p.LastModified));
                 }
