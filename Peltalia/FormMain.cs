@@ -181,7 +181,7 @@ namespace Peltalia {
             this.emptyPlate2.groupColors[1] = this.rbDefault.BackColor;
 
             FormGroups groupsForm = new FormGroups();
-            this.Categories[0] = new WellCategory(1, "Default", "", (uint)this.rbDefault.BackColor.ToArgb());
+            this.Categories[0] = new WellCategory(WellCategory.DEFAULT_CATEGORY_ID, "Default", "", (uint)this.rbDefault.BackColor.ToArgb());
             for (int i = 1; i < this.Categories.Length; i++) {
                 this.Categories[i] = new WellCategory((uint)(i + 1), $"Alt {i}", "", (uint)groupsForm.rbGroups[i].BackColor.ToArgb());
                 this.emptyPlate1.groupColors[i + 1] = groupsForm.rbGroups[i].BackColor;
